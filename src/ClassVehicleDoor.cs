@@ -1,0 +1,6 @@
+/// <summary>
+/// Inspector data; nothing reads it.
+/// </summary>
+[System.Serializable]
+public class ClassVehicleDoor {
+}

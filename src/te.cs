@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[System.Serializable]
+public class te:MonoBehaviour {
+	public bool perdew;
+}
