@@ -196,12 +196,12 @@ public class ManPhysic : Common
 		// BIP_SPINE
 		csc 					= mp_biped.bip_spine.gameObject.AddComponent(typeof(CapsuleCollider)) as CapsuleCollider;
 		
-		// When direction_clavicle is 0, the 0.22 offset goes to y, not x, and it differs from the
-		// 0.06 used for the other two axes. Either way, the capsule direction is still x.
+		// When direction_clavicle is 0, the offset on x is 0.22, unlike the 0.06 used for the other
+		// two axes.
 		if(direction_clavicle == 0)
 		{
 			float center2_x 	= 0.22f;
-			csc.center			= new Vector3(csc.center.x, center2_x, csc.center.z)	;
+			csc.center			= new Vector3(center2_x, csc.center.y, csc.center.z)	;
 		}
 		if(direction_clavicle == 1)
 		{
@@ -418,20 +418,19 @@ public class ManPhysic : Common
 		if(transform.GetComponent(typeof(Rigidbody)) as Rigidbody)
 			cj.connectedBody 	= transform.rigidbody;
 
-		// Each of these three assignments writes only the x component of axis, so only the last
-		// value counts. Here the result is x = 0, with y and z left at the joint's defaults. The
-		// same pattern repeats for the spine, head and arm joints below.
+		// The three values go to x, y and z in turn, so the whole axis is set, here to (0, -1, 0).
+		// The same pattern repeats for every joint below.
 		int axe1x 				= 0;
 		
 		cj.axis 				= new Vector3(axe1x, cj.axis.y, cj.axis.z)	;
 		
 		int axe2x 				= -1;
 		
-		cj.axis 				= new Vector3(axe2x, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, axe2x, cj.axis.z)	;
 		
 		int axe3x 				= 0;
 		
-		cj.axis 				= new Vector3(axe3x, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, cj.axis.y, axe3x)	;
 		
 		int ax_sw_x 			= -1;
 		
@@ -480,11 +479,11 @@ public class ManPhysic : Common
 		
 		int axe2x_2 			= 0;
 		
-		cj.axis 				= new Vector3(axe2x_2, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, axe2x_2, cj.axis.z)	;
 		
 		int axe3x_2 			= 1;
 		
-		cj.axis 				= new Vector3(axe3x_2, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, cj.axis.y, axe3x_2)	;
 		
 		int ax_sw_x2 			= -1;
 		
@@ -528,11 +527,11 @@ public class ManPhysic : Common
 		
 		int axe2x_3 			= 0;
 		
-		cj.axis 				= new Vector3(axe2x_3, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, axe2x_3, cj.axis.z)	;
 		
 		int axe3x_3 			= -1;
 		
-		cj.axis 				= new Vector3(axe3x_3, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, cj.axis.y, axe3x_3)	;
 		
 		int ax_sw_x3 			= 0;
 		
@@ -546,8 +545,8 @@ public class ManPhysic : Common
 		
 		cj.swingAxis 			= new Vector3(cj.swingAxis.x, cj.swingAxis.y, ax_sw_z3)	;
 		
-		// Both head twist limits are 25, so the low and high bounds are equal.
-		int low_t3 				= 25;
+		// The head twists from -25 to 25.
+		int low_t3 				= -25;
 		
 		SoftJointLimit ls3 		= cj.lowTwistLimit;
 		ls3.limit 				= low_t3;
@@ -578,11 +577,11 @@ public class ManPhysic : Common
 		
 		int axe2x_4 			= 0;
 		
-		cj.axis 				= new Vector3(axe2x_4, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, axe2x_4, cj.axis.z)	;
 		
 		int axe3x_4 			= 1;
 		
-		cj.axis 				= new Vector3(axe3x_4, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, cj.axis.y, axe3x_4)	;
 		
 		int ax_sw_x4 			= 0;
 		
@@ -627,11 +626,11 @@ public class ManPhysic : Common
 		
 		int axe2x_5 			= 0;
 		
-		cj.axis 				= new Vector3(axe2x_5, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, axe2x_5, cj.axis.z)	;
 		
 		int axe3x_5 			= 1;
 		
-		cj.axis 				= new Vector3(axe3x_5, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, cj.axis.y, axe3x_5)	;
 
 		int ax_sw_x5 			= 0;
 		
@@ -674,11 +673,11 @@ public class ManPhysic : Common
 		
 		int axe2x_6 			= -1;
 		
-		cj.axis 				= new Vector3(axe2x_6, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, axe2x_6, cj.axis.z)	;
 		
 		int axe3x_6 			= 0;
 		
-		cj.axis 				= new Vector3(axe3x_6, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, cj.axis.y, axe3x_6)	;
 		
 		int ax_sw_x6 			= 0;
 		
@@ -722,11 +721,11 @@ public class ManPhysic : Common
 		
 		int axe2x_7 			= -1;
 		
-		cj.axis 				= new Vector3(axe2x_7, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, axe2x_7, cj.axis.z)	;
 
 		int axe3x_7 			= 0;
 		
-		cj.axis 				= new Vector3(axe3x_7, cj.axis.y, cj.axis.z)	;
+		cj.axis 				= new Vector3(cj.axis.x, cj.axis.y, axe3x_7)	;
 		
 		int ax_sw_x7 			= 0;
 		
@@ -763,8 +762,7 @@ public class ManPhysic : Common
 		cj 						= mp_biped.bip_l_thigh.gameObject.AddComponent(typeof(CharacterJoint)) as CharacterJoint;
 		cj.connectedBody 		= mp_biped.bip.rigidbody;
 		
-		// From the thighs on, the three values go to x, y and z in turn, so the whole axis is set,
-		// here to (0, 0, 1).
+		// The three values go to x, y and z in turn, so the whole axis is set, here to (0, 0, 1).
 		int axe1x_8 			= 0;
 		
 		cj.axis 				= new Vector3(axe1x_8, cj.axis.y, cj.axis.z)	;

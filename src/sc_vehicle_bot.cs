@@ -12,6 +12,10 @@ public class sc_vehicle_bot:MonoBehaviour {
 	public bool stop_on_target;
 	public Vector3 target_pos;
 	public float speed = 10;
+	/// <summary>
+	/// Degrees a second it steers by, so a turn takes a while, as with a real car.
+	/// </summary>
+	public float turn_speed = 45;
 	public bool racer;
 	public int racer_point;
 	
@@ -49,13 +53,13 @@ public class sc_vehicle_bot:MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Moves towards _target, facing it; true once there.
+	/// Moves towards _target, steering round to face it; true once there.
 	/// </summary>
 	public virtual bool Drive ( Vector3 _target  ){
 		Vector3 way = _target - transform.position;
 		way.y = 0;
 		if(way.magnitude < 1) return true;
-		transform.rotation = Quaternion.LookRotation(way);
+		transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(way), turn_speed * Time.deltaTime);
 		transform.position = Vector3.MoveTowards(transform.position, _target, speed * Time.deltaTime);
 		return false;
 	}

@@ -132,6 +132,20 @@ namespace UnityEngine
 			return (float)(Math.Acos(d) * 2 * Mathf.Rad2Deg);
 		}
 
+		/// <summary>Turns from towards to by at most maxDegreesDelta degrees, along the shortest arc.</summary>
+		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+		{
+			float angle = Angle(from, to);
+			if (angle == 0) return to;
+			float t = Math.Min(1, maxDegreesDelta / angle);
+			float dot = from.x * to.x + from.y * to.y + from.z * to.z + from.w * to.w;
+			if (dot < 0) { to = new Quaternion(-to.x, -to.y, -to.z, -to.w); dot = -dot; }
+			double theta = Math.Acos(Math.Min(dot, 1f)), sin = Math.Sin(theta);
+			if (sin < 1e-6) return to;
+			float a = (float)(Math.Sin((1 - t) * theta) / sin), b = (float)(Math.Sin(t * theta) / sin);
+			return new Quaternion(a * from.x + b * to.x, a * from.y + b * to.y, a * from.z + b * to.z, a * from.w + b * to.w).Normalized();
+		}
+
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(

@@ -122,6 +122,8 @@ namespace UnityEngine
 				foreach (Component c in g.components)
 				{
 					if (!(c is Collider col) || !col.enabled || !col.Bounds(out Vector3 min, out Vector3 max)) continue;
+					// As in Unity, a collider that holds the ray's origin is not hit.
+					if (Inside(ray.origin, min, max)) continue;
 					if (Slab(ray, min, max, out float d, out Vector3 normal) && d <= best)
 					{
 						best = d; found = true;
@@ -130,6 +132,11 @@ namespace UnityEngine
 				}
 			}
 			return found;
+		}
+
+		static bool Inside(Vector3 p, Vector3 min, Vector3 max)
+		{
+			return p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
 		}
 
 		static bool Slab(Ray ray, Vector3 min, Vector3 max, out float distance, out Vector3 normal)
