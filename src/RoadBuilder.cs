@@ -1153,9 +1153,8 @@ public class RoadBuilder : MonoBehaviour {
 			//Очистить лишние
 			for (int i=0; i < connect_man_point.Count; i++){
 				if(connect_man_point[i] &&  connect_man_point[i].GetComponent(typeof(sc_rb_man_point))){
-					for (int p=0; p < ((sc_rb_man_point)connect_man_point[i].GetComponent(typeof(sc_rb_man_point))).point.Count; p++){
-						// RemoveAt inside a forward loop skips the element after each removal, so
-						// consecutive dead links may survive one pass.
+					// Walking backwards, a removal never shifts an entry that is still to be checked.
+					for (int p=((sc_rb_man_point)connect_man_point[i].GetComponent(typeof(sc_rb_man_point))).point.Count-1; p >= 0; p--){
 						if(!((sc_rb_man_point)connect_man_point[i].GetComponent(typeof(sc_rb_man_point))).point[p]) ((sc_rb_man_point)connect_man_point[i].GetComponent(typeof(sc_rb_man_point))).point.RemoveAt(p);
 					}
 				}
@@ -1258,7 +1257,7 @@ public class RoadBuilder : MonoBehaviour {
 			for (int i=0; i < _line.motion.Count; i++){
 				for (int j=0; j < _line.motion[i].point.Count; j++){
 					sc_rb_point _point = (sc_rb_point)_line.motion[i].point[j].GetComponent(typeof(sc_rb_point));
-					for (int k=0; k < _point.point.Count; k++) if(!_point.point[k]) _point.point.RemoveAt(k);
+					for (int k=_point.point.Count-1; k >= 0; k--) if(!_point.point[k]) _point.point.RemoveAt(k);
 				}
 			}
 		}
@@ -1279,7 +1278,7 @@ public class RoadBuilder : MonoBehaviour {
         sc_rb_roadline _line=(sc_rb_roadline)_road.GetComponent(typeof(sc_rb_roadline));
 		for (int i=0; i < _line.point_man.Length; i++){
 			if(_line.point_man[i].GetComponent(typeof(sc_rb_man_point))){
-				for (int j=0; j < ((sc_rb_man_point)(_line.point_man[i].GetComponent(typeof(sc_rb_man_point)))).point.Count; j++){
+				for (int j=((sc_rb_man_point)(_line.point_man[i].GetComponent(typeof(sc_rb_man_point)))).point.Count-1; j >= 0; j--){
 					if(!((sc_rb_man_point)_line.point_man[i].GetComponent(typeof(sc_rb_man_point))).point[j]) ((sc_rb_man_point)_line.point_man[i].GetComponent(typeof(sc_rb_man_point))).point.RemoveAt(j);
 				}
 			}
@@ -1372,16 +1371,15 @@ public class RoadBuilder : MonoBehaviour {
                 // Comparing to null uses Unity's check, so destroyed objects count as gone.
                 if(socket[i].road==null || socket[i].socket==null){
 					socket.RemoveAt(i);
-					// Resetting to 0 restarts the scan after each removal; the loop then steps to
-					// 1, so index 0 is not checked again.
-					i=0;
+					// Stepping back checks the entry that moved into this slot.
+					i--;
 				}
 			}
 		}
 		for(int i=0; i < patch_man.Count; i++){
 			if(patch_man[i]==null){
 				patch_man.RemoveAt(i);
-				i=0;
+				i--;
 			}
 		}
 	}
