@@ -642,6 +642,7 @@ public class sc_mission : MonoBehaviour {
 
 	// Очистка событий
 	public virtual void ClearEvents() {
+		current_event = null; num_event = 0; timer_sound = 1;
 		ClearEvent(mission_complete);
 		ClearEvent(mission_failed);
 		for (int i = 0; i < @event.Count; i++) {

@@ -229,9 +229,10 @@ public class sc_missions : MonoBehaviour {
 	/// <summary>
 	/// Only the child at index mission_num stays active, and it must be named "Mission_" + index. A
 	/// mission with no events gets no marker and stays inactive. If mission_num is at or past
-	/// childCount, every child is disabled.
+	/// childCount, every child is disabled and no trigger is left to start one.
 	/// </summary>
 	public virtual void ActivateMissions () {
+	mission_collider = null;
 	for(int i=0; i<transform.childCount; i++)
 		if(i==mission_num){
 		mission_transform = transform.FindChild("Mission_" + i).transform;

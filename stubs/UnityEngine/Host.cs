@@ -81,7 +81,11 @@ namespace UnityEngine
 		public static void DrawWireSphere(Vector3 center, float radius) { }
 	}
 
-	public partial class AudioClip : Object { }
+	public partial class AudioClip : Object
+	{
+		/// <summary>Seconds the clip lasts; set by the host, as the engine reads it from the sound file.</summary>
+		public float length;
+	}
 
 	public partial class AudioSource : Behaviour
 	{
@@ -89,7 +93,17 @@ namespace UnityEngine
 		public bool isPlaying;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) { }
+		/// <summary>As in Unity: a "One shot audio" object at position plays the clip and goes when it ends.</summary>
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1)
+		{
+			if (clip == null) return;
+			GameObject g = new GameObject("One shot audio");
+			g.transform.position = position;
+			AudioSource source = g.AddComponent<AudioSource>();
+			source.clip = clip;
+			source.Play();
+			Object.Destroy(g, clip.length);
+		}
 	}
 
 	public partial class Animator : Behaviour
