@@ -130,16 +130,11 @@ namespace UnityEngine
 			{
 				Type t = f.FieldType;
 				object v = f.GetValue(target);
-				if (t.IsArray && !typeof(Object).IsAssignableFrom(t.GetElementType()) && t.GetArrayRank() == 1)
+				if (t.IsArray || IsList(t))
 				{
-					if (v == null) f.SetValue(target, v = Array.CreateInstance(t.GetElementType(), 0));
-					if (IsSerializableClass(t.GetElementType())) foreach (object e in (Array)v) FillNulls(e, depth + 1);
-				}
-				else if (t.IsArray && v == null) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
-				else if (IsList(t))
-				{
-					if (v == null) f.SetValue(target, v = Activator.CreateInstance(t));
-					if (IsSerializableClass(t.GetGenericArguments()[0])) foreach (object e in (IList)v) FillNulls(e, depth + 1);
+					if (v == null) f.SetValue(target, v = t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t));
+					Type element = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+					if (IsSerializableClass(element)) foreach (object e in (IList)v) FillNulls(e, depth + 1);
 				}
 				else if (IsSerializableClass(t) && depth < MaxDepth)
 				{
