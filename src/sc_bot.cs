@@ -17,8 +17,7 @@ public class sc_bot:MonoBehaviour {
 	
 	public virtual void  Update (){
 		if(doing == "run"){
-			float step = (man.runing ? man.run_speed : man.speed) * Time.deltaTime;
-			transform.position = Vector3.MoveTowards(transform.position, target_pos, step);
+			transform.position = Vector3.MoveTowards(transform.position, target_pos, man.Speed() * Time.deltaTime);
 			if(Vector3.Distance(transform.position, target_pos) < 0.1f) doing = "";
 		}
 	}

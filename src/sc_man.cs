@@ -39,8 +39,7 @@ public class sc_man:MonoBehaviour {
 	public virtual void  Update (){
 		// Walks to the car given to SitTheVehicle and sits in it on arrival.
 		if(doing == "go_to_vehicle" && go_vehicle){
-			float step = (runing ? run_speed : speed) * Time.deltaTime;
-			transform.position = Vector3.MoveTowards(transform.position, go_vehicle.position, step);
+			transform.position = Vector3.MoveTowards(transform.position, go_vehicle.position, Speed() * Time.deltaTime);
 			if(Vector3.Distance(transform.position, go_vehicle.position) < 2){
 				sc_vehicle car = (sc_vehicle)go_vehicle.GetComponent(typeof(sc_vehicle));
 				Transform seat = null;
@@ -50,6 +49,13 @@ public class sc_man:MonoBehaviour {
 				else doing = "";
 			}
 		}
+	}
+	
+	/// <summary>
+	/// Metres a second on foot: run_speed while runing, else speed.
+	/// </summary>
+	public virtual float Speed (){
+		return runing ? run_speed : speed;
 	}
 	
 	public virtual void  GiveArmor ( int _armor  ){
