@@ -168,7 +168,6 @@ namespace UnityEngine
 			get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; }
 			set { if (sharedMaterials.Length == 0) sharedMaterials = new Material[1]; sharedMaterials[0] = value; }
 		}
-		public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
 	}
 
 	public partial class MeshRenderer : Renderer { }

@@ -44,7 +44,6 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		internal bool active_self = true;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
@@ -180,7 +179,6 @@ namespace UnityEngine
 		{
 			Engine.invokes.Add(new Engine.Invocation { time = Time.time + time, target = this, method = methodName, order = Engine.invoke_order++ });
 		}
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
 	}
 
 	/// <summary>The host's frame loop: the example and the tests call Step once a frame.</summary>

@@ -9,8 +9,6 @@ namespace UnityEngine
 	public partial class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
-		public Rigidbody attachedRigidbody { get { return (Rigidbody)GetComponentInParent(typeof(Rigidbody)); } }
 		internal virtual bool Bounds(out Vector3 min, out Vector3 max) { min = max = Vector3.zero; return false; }
 	}
 
@@ -104,10 +102,6 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity)
-		{
-			return Raycast(new Ray(origin, direction), out RaycastHit hit, maxDistance);
 		}
 
 		/// <summary>The nearest active box or sphere collider that the ray meets within the distance.</summary>

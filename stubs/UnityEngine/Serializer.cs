@@ -36,7 +36,6 @@ namespace UnityEngine
 			GameObject g = new GameObject(from.name);
 			g.active_self = false;
 			g.tag = from.go.tag;
-			g.layer = from.go.layer;
 			map[from.go] = g;
 			map[from] = g.transform;
 			if (parent != null) { g.transform.parent_t = parent; parent.children.Add(g.transform); }

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return local_position; } set { local_position = value; } }
 		public Quaternion localRotation { get { return local_rotation; } set { local_rotation = value.Normalized(); } }
 		public Vector3 localScale { get { return local_scale; } set { local_scale = value; } }
-		public Vector3 localEulerAngles { get { return local_rotation.eulerAngles; } set { local_rotation = Quaternion.Euler(value); } }
 
 		public Transform parent { get { return parent_t; } set { SetParent(value, true); } }
 		public void SetParent(Transform value, bool worldPositionStays = true)
@@ -48,11 +47,9 @@ namespace UnityEngine
 			set { local_rotation = (parent_t != null ? Quaternion.Inverse(parent_t.rotation) * value : value).Normalized(); }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 lossyScale { get { return parent_t != null ? Vector3.Scale(parent_t.lossyScale, local_scale) : local_scale; } }
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Matrix4x4 localToWorldMatrix
 		{
@@ -67,16 +64,10 @@ namespace UnityEngine
 		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
 		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 t, Space relativeTo = Space.Self)
 		{
 			position += relativeTo == Space.Self ? TransformDirection(t) : t;
-		}
-		public void LookAt(Vector3 target)
-		{
-			Vector3 d = target - position;
-			if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d);
 		}
 
 		public Transform root { get { Transform t = this; while (t.parent_t != null) t = t.parent_t; return t; } }
