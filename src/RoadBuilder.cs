@@ -688,6 +688,9 @@ public class RoadBuilder : MonoBehaviour {
                     num2 = j;
                     if (num1 > _t1 - 1) num1 = _t1 - 1;
                     if (num2 > _t2 - 1) num2 = _t2 - 1;
+                    // The same indexes kept within the mirrored lanes, which may hold another count.
+                    int num1m = Math.Min(j, road_line1.motion[Math.Abs(i - (road_line1.motion.Count - 1))].point.Count - 1);
+                    int num2m = Math.Min(j, road_line2.motion[Math.Abs(i - (road_line2.motion.Count - 1))].point.Count - 1);
                     if (_socket1.num != _socket2.num)
                     {
                         if (i == socket1) ((sc_rb_point)road_line1.motion[i].point[num1].GetComponent(typeof(sc_rb_point))).point.Add(road_line2.motion[i].point[num2]);
@@ -697,13 +700,13 @@ public class RoadBuilder : MonoBehaviour {
                     {
                         if (i == socket1 && _socket1.num == 1)
                         {
-                            ((sc_rb_point)road_line1.motion[i].point[num1].GetComponent(typeof(sc_rb_point))).point.Add(road_line2.motion[Math.Abs(i - (road_line2.motion.Count - 1))].point[Math.Abs(num2 - (road_line2.motion[Math.Abs(i - (road_line2.motion.Count - 1))].point.Count - 1))]);
-                            ((sc_rb_point)road_line2.motion[i].point[num2].GetComponent(typeof(sc_rb_point))).point.Add(road_line1.motion[Math.Abs(i - (road_line1.motion.Count - 1))].point[Math.Abs(num1 - (road_line1.motion[Math.Abs(i - (road_line1.motion.Count - 1))].point.Count - 1))]);
+                            ((sc_rb_point)road_line1.motion[i].point[num1].GetComponent(typeof(sc_rb_point))).point.Add(road_line2.motion[Math.Abs(i - (road_line2.motion.Count - 1))].point[Math.Abs(num2m - (road_line2.motion[Math.Abs(i - (road_line2.motion.Count - 1))].point.Count - 1))]);
+                            ((sc_rb_point)road_line2.motion[i].point[num2].GetComponent(typeof(sc_rb_point))).point.Add(road_line1.motion[Math.Abs(i - (road_line1.motion.Count - 1))].point[Math.Abs(num1m - (road_line1.motion[Math.Abs(i - (road_line1.motion.Count - 1))].point.Count - 1))]);
                         }
                         if (i == socket1 && _socket1.num == 0)
                         {
-                            ((sc_rb_point)road_line1.motion[Math.Abs(i - (road_line1.motion.Count - 1))].point[num1].GetComponent(typeof(sc_rb_point))).point.Add(road_line2.motion[i].point[Math.Abs(num2 - (road_line2.motion[Math.Abs(i - (road_line2.motion.Count - 1))].point.Count - 1))]);
-                            ((sc_rb_point)road_line2.motion[Math.Abs(i - (road_line2.motion.Count - 1))].point[num2].GetComponent(typeof(sc_rb_point))).point.Add(road_line1.motion[i].point[Math.Abs(num1 - (road_line1.motion[Math.Abs(i - (road_line1.motion.Count - 1))].point.Count - 1))]);
+                            ((sc_rb_point)road_line1.motion[Math.Abs(i - (road_line1.motion.Count - 1))].point[num1m].GetComponent(typeof(sc_rb_point))).point.Add(road_line2.motion[i].point[Math.Abs(num2 - (road_line2.motion[i].point.Count - 1))]);
+                            ((sc_rb_point)road_line2.motion[Math.Abs(i - (road_line2.motion.Count - 1))].point[num2m].GetComponent(typeof(sc_rb_point))).point.Add(road_line1.motion[i].point[Math.Abs(num1 - (road_line1.motion[i].point.Count - 1))]);
                         }
                     }
                 }
@@ -1286,6 +1289,7 @@ public class RoadBuilder : MonoBehaviour {
 	}
 
 	public virtual void RemoveManPoint(Transform _road){
+		for(int i=0; i < ((sc_rb_roadline)_road.GetComponent(typeof(sc_rb_roadline))).point_man.Length; i++) patch_man.Remove(((sc_rb_roadline)_road.GetComponent(typeof(sc_rb_roadline))).point_man[i]);
 	}
 
 	//Удалить точки дороги

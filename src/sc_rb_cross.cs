@@ -40,6 +40,8 @@ public class sc_rb_cross:MonoBehaviour {
 			_line.SetSocket(i, i % 2, i, _out * (_inner + _width * 2), _out, _right, _width, _man[i*2], _man[i*2+1]);
 		}
 		point_up = Corners("point_up", _road_width, _cross_width);
+		// Plain sidewalk points, which the sockets index; CreateManPoint moves them out and makes them live.
+		GetManPointWidth(_road_width, _cross_width, 0);
 	}
 	
 	//Углы

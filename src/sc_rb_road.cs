@@ -14,6 +14,8 @@ public class sc_rb_road:MonoBehaviour {
 		_line.scale = _length;
 		_line.SetSocket(0, 0, 0, new Vector3(0, 0, _length), Vector3.forward, Vector3.right, _width, 0, 1);
 		_line.SetSocket(1, 1, 0, Vector3.zero, Vector3.back, Vector3.right, _width, 0, 1);
+		// Plain sidewalk points, which the sockets index; CreateManPoint moves them out and makes them live.
+		GetManPointWidth(_width);
 	}
 	
 	//Точки тротуара: слева и справа

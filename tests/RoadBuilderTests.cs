@@ -232,8 +232,8 @@ public class RoadBuilderTests
 		Assert.Equal(new[] { x }, rb.road);
 		Assert.Contains(L(x).socket[1], rb.socket);
 		Assert.Empty(Links(Lane(x, 0, 1)));
-		rb.DeleteSocket();
-		Assert.Equal(4, rb.patch_man.Count);
+		rb.RecPatch();
+		Assert.Equal(4, GameObject.Find("Game").GetComponent<sc_patches>().point_man.Count);
 
 		rb.select = false;
 		rb.DeleteRoad();
@@ -242,15 +242,38 @@ public class RoadBuilderTests
 	}
 
 	[Fact]
-	public void SocketsOfTheSameNumMeetMirrored()
+	public void SocketsOfTheSameNumMeetMirroredWithTheShorterLaneRepeating()
 	{
 		Setup();
-		Transform a = Drag("ROAD", 0, 0, 0, 25)[0];
+		rb.motion_point1 = 2;
+		List<Transform> a = Drag("ROAD", 0, 0, 0, 25);
 		Transform b = Drag("ROAD", 0, 0, 0, -25)[0];
-		for (int j = 0; j < 4; j++) Assert.Equal(L(a).socket[1].road_point[3 - j].position, L(b).socket[1].road_point[j].position);
-		Assert.Contains(Lane(a, 1), Links(Lane(b, 0)));
-		Assert.Contains(Lane(b, 1), Links(Lane(a, 0)));
-		Assert.Contains(L(a).point_man[1], ManLinks(L(b).point_man[0]));
+		for (int j = 0; j < 4; j++) Assert.Equal(L(a[0]).socket[1].road_point[3 - j].position, L(b).socket[1].road_point[j].position);
+		for (int j = 0; j < 2; j++) Assert.Contains(Lane(a[0], 1), Links(Lane(b, 0, 0, j)));
+		for (int j = 0; j < 2; j++) Assert.Contains(Lane(b, 1), Links(Lane(a[0], 0, 0, j)));
+		Assert.Contains(L(a[0]).point_man[1], ManLinks(L(b).point_man[0]));
+
+		// End to end: the second road's end finds the first one's free end ahead.
+		rb.find_start_socket = false;
+		Transform c = Drag("ROAD", 0, 60, 0, 25)[2];
+		Assert.Same(a[1], L(c).socket[0].near_road);
+		for (int j = 0; j < 2; j++) Assert.Contains(Lane(c, 0, 0, j), Links(Lane(a[1], 1)));
+		for (int j = 0; j < 2; j++) Assert.Contains(Lane(a[1], 0, 0, j), Links(Lane(c, 1)));
+	}
+
+	[Fact]
+	public void APieceWithoutSidewalksJoinsOneWithThem()
+	{
+		Setup();
+		rb.create_man_point = false;
+		Transform d = Drag("ROAD", 0, 0, 0, 25)[1];
+		rb.create_man_point = true;
+		List<Transform> e = Drag("ROAD", 0, 20, 0, 45);
+		Assert.Equal(0, rb.building);
+		Assert.Same(e[0], L(d).socket[0].near_road);
+		Assert.Contains(Lane(e[0], 1), Links(Lane(d, 1)));
+		Assert.Null(L(d).point_man[0].GetComponent<sc_rb_man_point>());
+		Assert.Empty(ManLinks(L(e[0]).point_man[0]).FindAll(p => p.parent == d));
 	}
 
 	[Fact]
