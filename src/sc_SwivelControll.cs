@@ -24,11 +24,13 @@ public class sc_SwivelControll : MonoBehaviour
 			
 			Vector3 point = _ai.next_point._position;
 
-			// Shifts yaw into -180..180, e.g. 350 becomes -10, before adding it.
+			// Shifts yaw into -180..180, e.g. 350 becomes -10, before adding it; the sum is
+			// brought back into -180..180.
 			if(transform.eulerAngles.y<180)
 			 	angel = AngleBetweenVector2(point, transform.position)+transform.eulerAngles.y;
 			else
 				angel = AngleBetweenVector2(point, transform.position)-(360 - transform.eulerAngles.y);
+			if(angel>180) angel-=360; else if(angel<-180) angel+=360;
 
 			if(angel>20)
 				_direction = -1;

@@ -28,13 +28,15 @@ public class TrafficTests
 	[Fact]
 	public void PointsRegisterAfterTheirDelaysAndABotDrivesThemBlinkingOnTurns()
 	{
-		sc_police_point[] p = { Make<sc_police_point>(0, 0, 0), Make<sc_police_point>(0, 0, 45), Make<sc_police_point>(100, 0, 45) };
+		// Heading 125, then a right turn to about 200: the angle to the next point passes 180.
+		sc_police_point[] p = { Make<sc_police_point>(0, 0, 0), Make<sc_police_point>(37, 0, -26), Make<sc_police_point>(22, 0, -68) };
 		p[0].near_point = new[] { p[1].transform };
 		p[1].near_point = new[] { p[2].transform, p[0].transform };
 		sc_boat_point[] b = { Make<sc_boat_point>(500, 0, 0), Make<sc_boat_point>(500, 0, 50) };
 		b[0].transform.eulerAngles = new Vector3(0, 90, 0);
 		b[0].near_point = new[] { b[1].transform };
 		sc_SwivelControll car = Make<sc_SwivelControll>(0, 0, 0, typeof(sc_vehicle), typeof(sc_vehicle_bot));
+		car.transform.eulerAngles = new Vector3(0, 125, 0);
 		GameObject right = Scene.Make("right", Vector3.zero, car.transform), left = Scene.Make("left", Vector3.zero, car.transform);
 		car.rightLights = new[] { right };
 		car.leftLights = new[] { left };
@@ -61,7 +63,7 @@ public class TrafficTests
 		Assert.False(lit_straight || left_lit);
 		Assert.True(right_on_turn);
 		Assert.Same(p[2].point, car.GetComponent<sc_vehicle_bot>().next_point);
-		Assert.InRange(car.transform.position.x, 5, 99);
+		Assert.InRange(car.transform.position.z, -99, -31);
 	}
 
 	[Fact]
