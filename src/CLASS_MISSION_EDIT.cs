@@ -227,6 +227,11 @@ public class ClassNextEvent {
 	/// </summary>
 	[HideInInspector]
 	public float temp_timer;
+	/// <summary>
+	/// Set once add_to_cars has filled the racers' routes for this play of the event.
+	/// </summary>
+	[HideInInspector]
+	public bool cars_filled;
 	
 	public ClassNextEvent () {
 		car_death = new List<ClassEventDeath>();

@@ -413,8 +413,9 @@ public class sc_mission : MonoBehaviour {
 				
 				for (int i = 0; i < _next_event.distance.Count; i++) {
 					// add_to_cars appends every distance point_to to the racers' routes in
-					// cars_event. It is cleared after the loop so the routes are filled only once.
-					if (_next_event.add_to_cars) {
+					// cars_event. cars_filled is set after the loop so the routes are filled once
+					// per play of the event.
+					if (_next_event.add_to_cars && !_next_event.cars_filled) {
 						ClassMission m_even = @event[_next_event.cars_event];
 						Transform m_ob = null;
 						for (int j = 0; j < m_even.objects.car.Count; j++) {
@@ -501,7 +502,7 @@ public class sc_mission : MonoBehaviour {
 									if (mis_class.from == MisDistance.player || mis_class.to ==MisDistance.player) {
 										if (((sc_man)script_mission.player.GetComponent(typeof(sc_man))).doing == "sit_vehicle" || 
 											((sc_man)script_mission.player.GetComponent(typeof(sc_man))).doing == "go_to_vehicle" || 
-											((sc_man)script_mission.player.GetComponent(typeof(sc_man))).doing == "go_out_vehicle") all_true = false;
+											((sc_man)script_mission.player.GetComponent(typeof(sc_man))).doing == "go_out_vehicle") { all_true = false; one_true = false; }
 									}
 								}
 							}
@@ -509,7 +510,7 @@ public class sc_mission : MonoBehaviour {
 						}
 					}				
 				}
-				_next_event.add_to_cars = false;
+				_next_event.cars_filled = true;
 
 				// Without only_one_condition_distance every evaluated entry must pass. With it,
 				// one is enough. In byStep mode only the current step is evaluated, so each frame
@@ -658,6 +659,7 @@ public class sc_mission : MonoBehaviour {
 	public virtual void ClearEvent(ClassNextEvent _event) {
 		_event.step = 0;
 		_event.temp_timer = 0;
+		_event.cars_filled = false;
 		for (int j = 0; j < _event.distance.Count; j++) {
 			_event.distance[j].collect = false;
 			_event.distance[j].step_icon = false;

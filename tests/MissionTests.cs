@@ -264,6 +264,28 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void AFailedRaceReplaysWithItsRouteAndPlayerNotCarWaitsWhileHeSits()
+	{
+		sc_missions c = Chain(0, 1, 0);
+		Transform p0 = Pt(0, 40);
+		ClassMission e0 = Ev(new ClassNextEvent { activate = true, add_to_cars = true, distance = { new ClassMisDistance { to = MisDistance.point, point_to = p0, distance = 3, player_not_car = true } } });
+		e0.create.create_car.Add(new ClassCarCreate { car = Prefab(Car(Vector3.zero)), point = Pt(-10, 0), racer = true });
+		Mission(c, 0).@event.AddRange(new[] { e0, Ev() });
+		Play();
+		for (int i = 0; i < 2; i++)
+		{
+			Enter(c, player.collider);
+			Engine.Step(0.1f);
+			Assert.Equal(new[] { p0 }, c.objects[0].GetComponent<sc_racer>().points);
+			if (i == 0) { Input.ReleaseKey(KeyCode.M); Engine.Step(0.1f); }
+		}
+		sc_vehicle van = Car(p0.position);
+		player.SitVehicle(van.transform, van.place[0], false);
+		Scene.Steps(2);
+		Assert.Equal(2, c.objects.Count);
+	}
+
+	[Fact]
 	public void SitCarTimerAndDrugConditionsMoveOnAndMissionWideCompletePays()
 	{
 		sc_missions c = Chain(0, 1, 0);
