@@ -262,7 +262,7 @@ namespace UnityEngine
 	public static partial class Random
 	{
 		static System.Random rng = new System.Random();
-		// The int form leaves out max, the float form takes it in, as in Unity.
+		// Range(int, int) leaves out max, as in Unity's int form.
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 	}
 
