@@ -202,7 +202,7 @@ public class RoadBuilder : MonoBehaviour {
 				float center =  road_point.Count/2;
 				for (int i=0; i<road_point.Count; i++){
 					if(i<road_point.Count-1 && road_point[i]) road_point[i].rotation = Quaternion.LookRotation(road_point[i+1].position - road_point[i].position);
-					else if(i > 1) 	road_point[i].rotation = Quaternion.LookRotation(road_point[i].position - road_point[i-1].position);
+					else if(i > 0) 	road_point[i].rotation = Quaternion.LookRotation(road_point[i].position - road_point[i-1].position);
 				
 					//Изгиб дороги
 					float val = (float)16/(road_point.Count / (center - Mathf.Abs(i - center)));
@@ -360,7 +360,8 @@ public class RoadBuilder : MonoBehaviour {
 			if (now_build == "ROAD"){
 				road_new.Clear();
 				sc_rb_roadline road_line1=null;
-				if(road_point.Count > 0){
+				// Segments join pairs of points, so one point alone makes none.
+				if(road_point.Count > 1){
 					road_select.Add(select_line);
 					road_patch.Clear();
 					int count=0;
@@ -410,6 +411,8 @@ public class RoadBuilder : MonoBehaviour {
 				// Preview points are destroyed before the end sockets are read; the sockets belong
 				// to the segments and are not affected.
 				DeletePoints();
+				// A preview of one point makes no segment, so there is nothing to place or join.
+				if(road_new.Count == 0){ building=0; return false; }
 			
 				//Рекомендованные узлы
 				sc_rb_roadline road_line_start=(sc_rb_roadline)road_new[0].GetComponent(typeof(sc_rb_roadline));
@@ -525,15 +528,18 @@ public class RoadBuilder : MonoBehaviour {
 		if(road_mesh.Count > 0){
    		    GameObject _parent_object = new GameObject();
    		    _parent_object.name = "road_mesh";
-   		    _parent_object.transform.position = road_mesh[0].position;
+   		    _parent_object.transform.position = road_mesh[0] ? road_mesh[0].position : Vector3.zero;
    		    	
    		    //Все объекты
 			Transform[] meshes = new Transform[road_mesh.Count];
     		for (int i = 0; i < road_mesh.Count; i++){
     		    if(road_mesh[i]){
-        		    sc_rb_roadline road=(sc_rb_roadline)((sc_rb_road_mesh)road_mesh[i].GetComponent(typeof(sc_rb_road_mesh))).road_line.GetComponent(typeof(sc_rb_roadline));
-    		        road.road_mesh=_parent_object.transform;
-    		        road.one_mesh=true;
+    		        // The mesh of a road deleted with its mesh kept is combined without a road to mark.
+    		        if(((sc_rb_road_mesh)road_mesh[i].GetComponent(typeof(sc_rb_road_mesh))).road_line){
+        		        sc_rb_roadline road=(sc_rb_roadline)((sc_rb_road_mesh)road_mesh[i].GetComponent(typeof(sc_rb_road_mesh))).road_line.GetComponent(typeof(sc_rb_roadline));
+    		            road.road_mesh=_parent_object.transform;
+    		            road.one_mesh=true;
+    		        }
     		        Transform mesh_ob = road_mesh[i].FindChild("road");
         			mesh_ob.parent = _parent_object.transform;
         			meshes[i] = mesh_ob;
@@ -608,8 +614,9 @@ public class RoadBuilder : MonoBehaviour {
 			}
 
 			// Get rid of the old meshes
+			// A mesh already destroyed left its slot empty.
 			for (int i = 0; i < meshes.Length; i++){
-				DestroyImmediate(meshes[i].gameObject);
+				if(meshes[i]) DestroyImmediate(meshes[i].gameObject);
 			}		
 			DeleteRoadMesh();
 			_parent_object.transform.parent=road_mesh_ob;
@@ -668,7 +675,8 @@ public class RoadBuilder : MonoBehaviour {
                 socket1 = 1;
                 socket2 = 0;
             }
-            for (int i = 0; i < road_line1.motion.Count; i++)
+            // Only the lanes that both lines have are joined.
+            for (int i = 0; i < road_line1.motion.Count && i < road_line2.motion.Count; i++)
             {
                 int _t1 = road_line1.motion[i].point.Count;
                 int _t2 = road_line2.motion[i].point.Count;
@@ -1083,27 +1091,27 @@ public class RoadBuilder : MonoBehaviour {
 		for (int i=0; i<patch.Count; i++){
             ClassPointCar _patch = new ClassPointCar();
 			if(patch[i]){
-				((sc_rb_point)(patch[i].GetComponent(typeof(sc_rb_point)))).index=i;
-				_patch.index=i;
+				((sc_rb_point)(patch[i].GetComponent(typeof(sc_rb_point)))).index=patches.point_car.Count;
+				_patch.index=patches.point_car.Count;
 				_patch._position = patch[i].position;
 				patches.point_car.Add(_patch);
 			}
 		}
 		
 		for (int i=0; i<patch.Count; i++){
-          // patch[i] is used here with no null check, and point_car[i] fits only when every patch
-          // entry was present above.
+          // Destroyed entries and links are passed over; each point's index is its place in point_car.
+          if(!patch[i]) continue;
           sc_rb_point _point=(sc_rb_point)(patch[i].GetComponent(typeof(sc_rb_point)));
   	      for(int j=0; j < _point.point.Count; j++){
-				patches.point_car[i].near_point.Add(((sc_rb_point)_point.point[j].GetComponent(typeof(sc_rb_point))).index);
+				if(_point.point[j]) patches.point_car[_point.index].near_point.Add(((sc_rb_point)_point.point[j].GetComponent(typeof(sc_rb_point))).index);
 			}
 		}
 
 		for (int i=0; i<patch_man.Count; i++){
             ClassPointMan _patch = new ClassPointMan();
 			if(patch_man[i]){
-				((sc_rb_man_point)(patch_man[i].GetComponent(typeof(sc_rb_man_point)))).index=i;
-				_patch.index=i;
+				((sc_rb_man_point)(patch_man[i].GetComponent(typeof(sc_rb_man_point)))).index=patches.point_man.Count;
+				_patch.index=patches.point_man.Count;
 				_patch._position=patch_man[i].position;
 				_patch.distance=(int)((sc_rb_man_point)(patch_man[i].GetComponent(typeof(sc_rb_man_point)))).distance;
 				_patch.create=((sc_rb_man_point)(patch_man[i].GetComponent(typeof(sc_rb_man_point)))).create;
@@ -1113,9 +1121,10 @@ public class RoadBuilder : MonoBehaviour {
 		}
 		
 		for (int i=0; i<patch_man.Count; i++){
+          if(!patch_man[i]) continue;
           sc_rb_man_point _point=(sc_rb_man_point)(patch_man[i].GetComponent(typeof(sc_rb_man_point)));
   	      for(int j=0; j < _point.point.Count; j++){
-				patches.point_man[i].near_point.Add(((sc_rb_man_point)_point.point[j].GetComponent(typeof(sc_rb_man_point))).index);
+				if(_point.point[j]) patches.point_man[_point.index].near_point.Add(((sc_rb_man_point)_point.point[j].GetComponent(typeof(sc_rb_man_point))).index);
 			}
 		}
 	}

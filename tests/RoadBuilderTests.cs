@@ -92,6 +92,21 @@ public class RoadBuilderTests
 		Assert.Contains(Lane(a[2], 0), Links(Lane(b[0], 0)));
 		Assert.Same(b[0], L(a[2]).socket[0].near_road);
 		Assert.Equal(new[] { L(a[0]).socket[1], L(b[2]).socket[0] }, rb.socket);
+
+		// Placed within one road_scale of its start, a road is one point: nothing is placed.
+		rb.find_start_socket = false;
+		Drag("ROAD", 100, 0, 100, 5);
+		Assert.Equal(2, rb.road_select.Count);
+		Assert.Empty(rb.road_point);
+		Assert.Equal(0, rb.building);
+
+		// A road of two lanes from the end of a road of one: the lane they share is joined.
+		rb.motion = 1;
+		Transform one = Drag("ROAD", 100, 0, 100, 25)[1];
+		rb.motion = 2;
+		rb.find_start_socket = true;
+		Transform two = Drag("ROAD", 100, 20, 100, 45)[0];
+		Assert.Same(Lane(one, 0), Assert.Single(Links(Lane(two, 0))));
 	}
 
 	[Fact]
@@ -166,13 +181,27 @@ public class RoadBuilderTests
 			Assert.Equal(24, mesh.vertices.Length);
 			Assert.Equal(c.GetComponent<Renderer>().material.name == "m1" ? 18 : 36, mesh.triangles.Length);
 		}
+
+		// A mesh deleted by hand is left out when meshes are combined again, and the meshes of
+		// roads deleted with their meshes kept (the default) are still combined.
+		rb.find_start_socket = false;
+		Drag("ROAD", 50, 0, 50, 35);
+		rb.CreateRoadMesh();
+		Object.DestroyImmediate(rb.road_mesh[0].gameObject);
+		rb.DeleteRoad();
+		rb.CreateOneMesh();
+		Assert.Empty(rb.road_mesh);
+		Transform two = GameObject.Find("RoadMesh").transform.GetChild(1);
+		Assert.Equal(2, two.childCount);
+		foreach (Transform c in two) Assert.Equal(16, c.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
 	}
 
 	[Fact]
 	public void Job24_RecPatchWritesLanesJoinedAcrossTheCrossingAndSidewalks()
 	{
 		Setup();
-		Transform end = Drag("ROAD", 0, 0, 0, 35)[2];
+		List<Transform> a = Drag("ROAD", 0, 0, 0, 35);
+		Transform end = a[2];
 		Transform x = Drag("CROSS", 0, 30, 5, 70)[0];
 		Transform corner = L(x).point_man[1];
 		sc_rb_man_point hand = Scene.Make("hand", corner.position + new Vector3(3, 0, 0), rb.transform.Find("ManPatches"), typeof(sc_rb_man_point)).GetComponent<sc_rb_man_point>();
@@ -194,6 +223,15 @@ public class RoadBuilderTests
 		Assert.Contains(Lane(x, 1, 0).GetComponent<sc_rb_point>().index, p.point_car[i1].near_point);
 		Assert.Equal(11, p.point_man.Count);
 		Assert.Same(rb.transform.Find("ManPatchesOld"), hand.transform.parent);
+		Assert.Equal(new[] { corner.GetComponent<sc_rb_man_point>().index }, p.point_man[hand.index].near_point);
+
+		// A piece deleted by hand leaves its points out, and the others' links still fit.
+		Object.DestroyImmediate(a[0].gameObject);
+		rb.RecPatch();
+		Assert.Equal(12, p.point_car.Count);
+		i1 = p.point_car[Lane(end, 1).GetComponent<sc_rb_point>().index].near_point[0];
+		Assert.Equal(Lane(x, 1, 1).position, p.point_car[i1]._position);
+		Assert.Equal(9, p.point_man.Count);
 		Assert.Equal(new[] { corner.GetComponent<sc_rb_man_point>().index }, p.point_man[hand.index].near_point);
 	}
 
