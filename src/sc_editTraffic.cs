@@ -273,9 +273,9 @@ using UnityEngine;
 						((sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point))).point.Clear();
 						if (i + 1 < Points.Count)
 						{
-							// Pedestrian right points follow only the neighbour's flag: a reversed
-							// neighbour is joined through its left side at the same j.
-							if (Points[i + 1].Reverse)
+							// As on the left side, the right side switches to the neighbour's left
+							// side only when both this segment and the neighbour are reversed.
+							if (Points[i].Reverse && Points[i + 1].Reverse)
 							{
 								((sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Left[j].transform);
 							}
@@ -286,7 +286,7 @@ using UnityEngine;
 						}
 						if (i - 1 >= 0)
 						{
-							if (Points[i - 1].Reverse)
+							if (Points[i].Reverse && Points[i - 1].Reverse)
 							{
 								((sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Left[j].transform);
 							}

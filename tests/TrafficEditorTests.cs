@@ -68,5 +68,10 @@ public class TrafficEditorTests
 		Assert.Equal(new[] { b.Car_Points_Right[1] }, Car(a.Car_Points_Left[0]));
 		Assert.Equal(new[] { b.Man_Points_Left[0] }, Man(a.Man_Points_Right[0]));
 		Assert.Equal(new[] { b.Man_Points_Right[1] }, Man(a.Man_Points_Left[1]));
+
+		// Into a reversed segment from an unreversed one, each sidewalk keeps to its own side.
+		ListPoints c = Seg(1), d = Seg(1, true);
+		Editor(c, d).BuildLines();
+		Assert.Same(d.Man_Points_Right[0], Assert.Single(Man(c.Man_Points_Right[0])));
 	}
 }
