@@ -63,10 +63,12 @@ public class sc_mission : MonoBehaviour {
 			return false;
 		}
 		else {
-			// Advancing past the last event makes SetEvent index out of range. Update only guards
-			// later frames.
+			// Advancing past the last event completes the mission, as there is no event left to run.
+			// The label of a timer drawn by the event left behind is hidden.
 			num_event ++;
-			SetEvent(num_event);
+			script_mission.label_timer.enabled = false;
+			if (num_event < @event.Count) SetEvent(num_event);
+			else MissionComplate(true, money);
 			return false;
 		}
 	}
@@ -567,7 +569,8 @@ public class sc_mission : MonoBehaviour {
 			// Таймер
 			if (_next_event.timer > 0) {
 				// temp_timer is stored on the condition, so it keeps running across frames until
-				// the limit or ClearEvent.
+				// the limit or ClearEvent. A timer that starts counts its ticks from the first second.
+				if (_next_event.temp_timer == 0) timer_sound = 1;
 				_next_event.temp_timer += Time.deltaTime;
 				if (_next_event.draw_timer) {
 					if (!script_mission.label_timer.enabled) script_mission.label_timer.enabled = true;

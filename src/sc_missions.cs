@@ -197,12 +197,12 @@ public class sc_missions : MonoBehaviour {
 					  }
 			 }
 	
-		 // M fails the current mission and N completes it with 5000 money.
-		 if(Input.GetKeyUp(KeyCode.M))
+		 // In test mode, M fails the running mission and N completes it with 5000 money.
+		 if(test && activate && Input.GetKeyUp(KeyCode.M))
 		 {
 		 MissionComplate(false, 0, false, false);
 		 }
-		 if(Input.GetKeyUp(KeyCode.N))
+		 if(test && activate && Input.GetKeyUp(KeyCode.N))
 		 {
 		 MissionComplate(true, 5000, false, false);
 		 }
@@ -290,6 +290,8 @@ public class sc_missions : MonoBehaviour {
 			if(TankCam!=null) TankCam.SetActive(false);
 			
 	 mission_num++;
+	 // A skip wraps like a completion does.
+	 if(mission_num > transform.childCount-1 && TypeMission > 0)	mission_num = 0;
 	 PlayerPrefs.SetInt(TypeMission + "mission", mission_num);
 	 label_2.gameObject.SetActive(true);
 		 skipped = true;

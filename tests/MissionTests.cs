@@ -271,6 +271,7 @@ public class MissionTests
 		ClassMission e0 = Ev(new ClassNextEvent { activate = true, add_to_cars = true, distance = { new ClassMisDistance { to = MisDistance.point, point_to = p0, distance = 3, player_not_car = true } } });
 		e0.create.create_car.Add(new ClassCarCreate { car = Prefab(Car(Vector3.zero)), point = Pt(-10, 0), racer = true });
 		Mission(c, 0).@event.AddRange(new[] { e0, Ev() });
+		c.test = true;
 		Play();
 		for (int i = 0; i < 2; i++)
 		{
@@ -292,6 +293,7 @@ public class MissionTests
 		sc_mission m = Mission(c, 0);
 		m.money = 800;
 		ClassMission e0 = Ev(new ClassNextEvent { activate = true, sit_car = new ClassSitCar { player_activate = true } });
+		e0.mission_failed = new ClassNextEvent { activate = true, timer = 30, draw_timer = true };
 		e0.create.create_car.Add(new ClassCarCreate { car = Prefab(Car(Vector3.zero)), point = Pt(3, 0) });
 		e0.create.create_man.Add(new ClassManCreate { man = Prefab(Man(Vector3.zero)), point = Pt(7.1f, 0) });
 		ClassMission e1 = Ev(new ClassNextEvent { activate = true, sit_car = new ClassSitCar { man_sit_car = { new ClassMSC { other_event = true, car_other_event = true } } } });
@@ -315,6 +317,7 @@ public class MissionTests
 		player.SitVehicle(car.transform, car.place[0], false);
 		Scene.Steps(10);
 		Assert.Equal(4, c.objects.Count);
+		Assert.False(c.label_timer.enabled);
 		Assert.Equal("go_to_vehicle", man.doing);
 		Engine.Step(0.1f);
 		Assert.Same(car.transform, man.vehicle);
@@ -358,7 +361,7 @@ public class MissionTests
 		Mission(side, 0).@event.Add(Ev());
 		Mission(side, 1).@event.Add(e);
 		Mission(side, 1).money = 700;
-		Mission(story, 0).@event.Add(Ev(null, new ClassNextEvent { activate = true, next_event = true }));
+		Mission(story, 0).@event.Add(Ev(new ClassNextEvent { activate = true, next_event = true }));
 		Mission(story, 0).money = 300;
 		Play();
 		Enter(side, player.collider);
@@ -412,12 +415,20 @@ public class MissionTests
 		player.transform.position = goal.position;
 		Engine.Step(0.1f);
 		Assert.Equal(2, c.objects.Count);
+		// The keys work in test mode only, and only on a running mission.
+		Input.ReleaseKey(KeyCode.M);
+		Engine.Step(0.1f);
+		Assert.Equal(2, c.objects.Count);
+		c.test = true;
 		Input.ReleaseKey(KeyCode.M);
 		Engine.Step(0.1f);
 		Assert.Same(c.sound_mf, Heard());
 		Assert.Empty(c.objects);
 		Assert.Equal(0, player_sc.money);
 		Assert.Equal(0, PlayerPrefs.GetInt("1mission"));
+		Input.ReleaseKey(KeyCode.N);
+		Engine.Step(0.1f);
+		Assert.Equal(0, player_sc.money);
 		Enter(c, player.collider);
 		Input.ReleaseKey(KeyCode.N);
 		Engine.Step(0.1f);
@@ -429,7 +440,8 @@ public class MissionTests
 	[Fact]
 	public void SkipThroughTheConfirmButtonsRestoresThePlayerFromATank()
 	{
-		sc_missions c = Chain(0, 2, 0);
+		PlayerPrefs.SetInt("1mission", 1);
+		sc_missions c = Chain(1, 2, 0);
 		Mission(c, 0).@event.Add(Ev());
 		Mission(c, 1).@event.Add(Ev());
 		GameObject tank_cam = new GameObject("Main CameraTank"), tank_input = new GameObject("TankInputManager");
@@ -454,8 +466,8 @@ public class MissionTests
 		Assert.True(c.label_3.gameObject.activeSelf);
 		c.button_skip.SendMessage("OnMouseDown");
 		Engine.Step(0.1f);
-		Assert.Equal(1, PlayerPrefs.GetInt("0mission"));
-		Assert.True(c.transform.GetChild(1).gameObject.activeSelf);
+		Assert.Equal(0, PlayerPrefs.GetInt("1mission"));
+		Assert.True(c.transform.GetChild(0).gameObject.activeSelf);
 		Assert.True(c.label_2.gameObject.activeSelf && !c.label_3.gameObject.activeSelf);
 		Assert.True(player.transform.parent == null && player.transform.localScale == Vector3.one);
 		Assert.True(player.collider.enabled && player.enabled && !player.rigidbody.isKinematic && player.rigidbody.useGravity);
