@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Mission chains, events, conditions, mission ends and authoring (jobs 1-5).</summary>
+/// <summary>Mission chains, events, conditions, mission ends and authoring.</summary>
 public class MissionTests
 {
 	sc_game game;

@@ -66,7 +66,7 @@ public class RoadBuilderTests
 	static List<Transform> ManLinks(Transform point) { return point.GetComponent<sc_rb_man_point>().point; }
 
 	[Fact]
-	public void Job21_RoadDraggedBecomesOneWayLanesSocketsAndSidewalksOnTheGround()
+	public void RoadDraggedBecomesOneWayLanesSocketsAndSidewalksOnTheGround()
 	{
 		Setup();
 		List<Transform> a = Drag("ROAD", 0, 0, 0, 35);
@@ -110,7 +110,7 @@ public class RoadBuilderTests
 	}
 
 	[Fact]
-	public void Job22_CrossingsAtASocketLinkLanesThroughWithLightsOrSigns()
+	public void CrossingsAtASocketLinkLanesThroughWithLightsOrSigns()
 	{
 		Setup();
 		Transform end = Drag("ROAD", 0, 0, 0, 35)[2];
@@ -140,7 +140,7 @@ public class RoadBuilderTests
 	}
 
 	[Fact]
-	public void Job23_MeshesRecordedDeformedMaterialledAndCombined()
+	public void MeshesRecordedDeformedMaterialledAndCombined()
 	{
 		Setup();
 		Transform m = Prefab("mesh", typeof(sc_rb_road_mesh));
@@ -197,7 +197,7 @@ public class RoadBuilderTests
 	}
 
 	[Fact]
-	public void Job24_RecPatchWritesLanesJoinedAcrossTheCrossingAndSidewalks()
+	public void RecPatchWritesLanesJoinedAcrossTheCrossingAndSidewalks()
 	{
 		Setup();
 		List<Transform> a = Drag("ROAD", 0, 0, 0, 35);
@@ -236,7 +236,7 @@ public class RoadBuilderTests
 	}
 
 	[Fact]
-	public void Job25_SelectFreezeDeleteAndCrossingDetails()
+	public void SelectFreezeDeleteAndCrossingDetails()
 	{
 		Setup();
 		rb.motion_point1 = 2;

@@ -31,7 +31,7 @@ public class TrafficEditorTests
 	static List<Transform> Man(Transform t) { return t.GetComponent<sc_rb_man_point>().point; }
 
 	[Fact]
-	public void Job20_BuildLinesThenStoringDataFillsPatchesAndClearEmpties()
+	public void BuildLinesThenStoringDataFillsPatchesAndClearEmpties()
 	{
 		Engine.Reset();
 		sc_patches p = Scene.Make("Game", Vector3.zero, null, typeof(sc_patches)).GetComponent<sc_patches>();
