@@ -35,7 +35,7 @@ using UnityEngine;
 		{
 			// Unity's overloaded comparison also treats a destroyed component as null. If no
 			// "Game" object carrying sc_patches exists, the lookup fails and the method throws.
-			if (!((UnityEngine.Object)(object)Patches != (UnityEngine.Object)null))
+			if (Patches == null)
 			{
 				Patches = (sc_patches)GameObject.Find("Game").GetComponent(typeof(sc_patches));
 			}
@@ -51,55 +51,55 @@ using UnityEngine;
 			{
 				for (int j = 0; j < Points[i].Car_Points_Right.Count; j++)
 				{
-					if ((UnityEngine.Object)(object)Points[i].Car_Points_Right[j] != (UnityEngine.Object)null)
+					if (Points[i].Car_Points_Right[j] != null)
 					{
-						ClassPointCar ClassPoint3 = new ClassPointCar();
-						ClassPoint3._position = Points[i].Car_Points_Right[j].transform.position;
-						Patches.point_car.Add(ClassPoint3);
+						ClassPointCar car_point = new ClassPointCar();
+						car_point._position = Points[i].Car_Points_Right[j].transform.position;
+						Patches.point_car.Add(car_point);
 						index = Patches.point_car.Count - 1;
 						Patches.point_car[index].index = index;
-						((sc_rb_point)((Component)Points[i].Car_Points_Right[j]).GetComponent(typeof(sc_rb_point))).index = index;
+						((sc_rb_point)Points[i].Car_Points_Right[j].GetComponent(typeof(sc_rb_point))).index = index;
 					}
 				}
 				for (int j = 0; j < Points[i].Car_Points_Left.Count; j++)
 				{
-					if ((UnityEngine.Object)(object)Points[i].Car_Points_Left[j] != (UnityEngine.Object)null)
+					if (Points[i].Car_Points_Left[j] != null)
 					{
-						ClassPointCar ClassPoint4 = new ClassPointCar();
-						ClassPoint4._position = Points[i].Car_Points_Left[j].transform.position;
-						Patches.point_car.Add(ClassPoint4);
+						ClassPointCar car_point = new ClassPointCar();
+						car_point._position = Points[i].Car_Points_Left[j].transform.position;
+						Patches.point_car.Add(car_point);
 						index = Patches.point_car.Count - 1;
 						Patches.point_car[index].index = index;
-						((sc_rb_point)((Component)Points[i].Car_Points_Left[j]).GetComponent(typeof(sc_rb_point))).index = index;
+						((sc_rb_point)Points[i].Car_Points_Left[j].GetComponent(typeof(sc_rb_point))).index = index;
 					}
 				}
 				for (int j = 0; j < Points[i].Man_Points_Right.Count; j++)
 				{
-					if ((UnityEngine.Object)(object)Points[i].Man_Points_Right[j] != (UnityEngine.Object)null)
+					if (Points[i].Man_Points_Right[j] != null)
 					{
-						ClassPointMan ClassPoint = new ClassPointMan();
-						ClassPoint._position = Points[i].Man_Points_Right[j].transform.position;
-						Patches.point_man.Add(ClassPoint);
+						ClassPointMan man_point = new ClassPointMan();
+						man_point._position = Points[i].Man_Points_Right[j].transform.position;
+						Patches.point_man.Add(man_point);
 						index = Patches.point_man.Count - 1;
 						Patches.point_man[index].index = index;
 						// Every pedestrian slot gets the same fixed distance and create flag.
 						Patches.point_man[index].distance = 3;
 						Patches.point_man[index].create = true;
-						((sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point))).index = index;
+						((sc_rb_man_point)Points[i].Man_Points_Right[j].GetComponent(typeof(sc_rb_man_point))).index = index;
 					}
 				}
 				for (int j = 0; j < Points[i].Man_Points_Left.Count; j++)
 				{
-					if ((UnityEngine.Object)(object)Points[i].Man_Points_Left[j] != (UnityEngine.Object)null)
+					if (Points[i].Man_Points_Left[j] != null)
 					{
-						ClassPointMan ClassPoint2 = new ClassPointMan();
-						ClassPoint2._position = Points[i].Man_Points_Left[j].transform.position;
-						Patches.point_man.Add(ClassPoint2);
+						ClassPointMan man_point = new ClassPointMan();
+						man_point._position = Points[i].Man_Points_Left[j].transform.position;
+						Patches.point_man.Add(man_point);
 						index = Patches.point_man.Count - 1;
 						Patches.point_man[index].index = index;
 						Patches.point_man[index].distance = 3;
 						Patches.point_man[index].create = true;
-						((sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point))).index = index;
+						((sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point))).index = index;
 					}
 				}
 			}
@@ -110,63 +110,63 @@ using UnityEngine;
 			{
 				for (int j = 0; j < Points[i].Car_Points_Right.Count; j++)
 				{
-					if ((UnityEngine.Object)(object)Points[i].Car_Points_Right[j] != (UnityEngine.Object)null)
+					if (Points[i].Car_Points_Right[j] != null)
 					{
-						rb_car = (sc_rb_point)((Component)Points[i].Car_Points_Right[j]).GetComponent(typeof(sc_rb_point));
+						rb_car = (sc_rb_point)Points[i].Car_Points_Right[j].GetComponent(typeof(sc_rb_point));
 						index = rb_car.index;
 						for (int k = 0; k < rb_car.point.Count; k++)
 						{
-							if ((UnityEngine.Object)(object)rb_car.point[k] != (UnityEngine.Object)null)
+							if (rb_car.point[k] != null)
 							{
 								// A neighbour that is not listed in Points was not numbered in
 								// this run, so whatever index its component already held is
 								// stored.
-								Patches.point_car[index].near_point.Add(((sc_rb_point)((Component)rb_car.point[k]).GetComponent(typeof(sc_rb_point))).index);
+								Patches.point_car[index].near_point.Add(((sc_rb_point)rb_car.point[k].GetComponent(typeof(sc_rb_point))).index);
 							}
 						}
 					}
 				}
 				for (int j = 0; j < Points[i].Car_Points_Left.Count; j++)
 				{
-					if ((UnityEngine.Object)(object)Points[i].Car_Points_Left[j] != (UnityEngine.Object)null)
+					if (Points[i].Car_Points_Left[j] != null)
 					{
-						rb_car = (sc_rb_point)((Component)Points[i].Car_Points_Left[j]).GetComponent(typeof(sc_rb_point));
+						rb_car = (sc_rb_point)Points[i].Car_Points_Left[j].GetComponent(typeof(sc_rb_point));
 						index = rb_car.index;
 						for (int k = 0; k < rb_car.point.Count; k++)
 						{
-							if ((UnityEngine.Object)(object)rb_car.point[k] != (UnityEngine.Object)null)
+							if (rb_car.point[k] != null)
 							{
-								Patches.point_car[index].near_point.Add(((sc_rb_point)((Component)rb_car.point[k]).GetComponent(typeof(sc_rb_point))).index);
+								Patches.point_car[index].near_point.Add(((sc_rb_point)rb_car.point[k].GetComponent(typeof(sc_rb_point))).index);
 							}
 						}
 					}
 				}
 				for (int j = 0; j < Points[i].Man_Points_Right.Count; j++)
 				{
-					if ((UnityEngine.Object)(object)Points[i].Man_Points_Right[j] != (UnityEngine.Object)null)
+					if (Points[i].Man_Points_Right[j] != null)
 					{
-						rb_man = (sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point));
+						rb_man = (sc_rb_man_point)Points[i].Man_Points_Right[j].GetComponent(typeof(sc_rb_man_point));
 						index = rb_man.index;
 						for (int k = 0; k < rb_man.point.Count; k++)
 						{
-							if ((UnityEngine.Object)(object)rb_man.point[k] != (UnityEngine.Object)null)
+							if (rb_man.point[k] != null)
 							{
-								Patches.point_man[index].near_point.Add(((sc_rb_man_point)((Component)rb_man.point[k]).GetComponent(typeof(sc_rb_man_point))).index);
+								Patches.point_man[index].near_point.Add(((sc_rb_man_point)rb_man.point[k].GetComponent(typeof(sc_rb_man_point))).index);
 							}
 						}
 					}
 				}
 				for (int j = 0; j < Points[i].Man_Points_Left.Count; j++)
 				{
-					if ((UnityEngine.Object)(object)Points[i].Man_Points_Left[j] != (UnityEngine.Object)null)
+					if (Points[i].Man_Points_Left[j] != null)
 					{
-						rb_man = (sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point));
+						rb_man = (sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point));
 						index = rb_man.index;
 						for (int k = 0; k < rb_man.point.Count; k++)
 						{
-							if ((UnityEngine.Object)(object)rb_man.point[k] != (UnityEngine.Object)null)
+							if (rb_man.point[k] != null)
 							{
-								Patches.point_man[index].near_point.Add(((sc_rb_man_point)((Component)rb_man.point[k]).GetComponent(typeof(sc_rb_man_point))).index);
+								Patches.point_man[index].near_point.Add(((sc_rb_man_point)rb_man.point[k].GetComponent(typeof(sc_rb_man_point))).index);
 							}
 						}
 					}
@@ -198,19 +198,19 @@ using UnityEngine;
 				{
 					if (i - 1 >= 0)
 					{
-						sc_rb_point rb_point = (sc_rb_point)((Component)Points[i].Car_Points_Right[j]).GetComponent(typeof(sc_rb_point));
+						sc_rb_point rb_point = (sc_rb_point)Points[i].Car_Points_Right[j].GetComponent(typeof(sc_rb_point));
 						// Crossing points are not cleared, so their existing links stay. An exit
 						// crossing gets one more link to the previous segment on every run.
 						if (rb_point.Crossing)
 						{
 							if (rb_point.Exit)
 							{
-								((sc_rb_point)((Component)Points[i].Car_Points_Right[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Right[j].transform);
+								((sc_rb_point)Points[i].Car_Points_Right[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Right[j].transform);
 							}
 						}
 						else
 						{
-							((sc_rb_point)((Component)Points[i].Car_Points_Right[j]).GetComponent(typeof(sc_rb_point))).point.Clear();
+							((sc_rb_point)Points[i].Car_Points_Right[j].GetComponent(typeof(sc_rb_point))).point.Clear();
 							if (Points[i].Reverse)
 							{
 								if (Points[i - 1].Reverse)
@@ -224,33 +224,33 @@ using UnityEngine;
 										// Left[j].
 										if (j == 0)
 										{
-											((sc_rb_point)((Component)Points[i].Car_Points_Right[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Left[1].transform);
+											((sc_rb_point)Points[i].Car_Points_Right[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Left[1].transform);
 										}
 										else
 										{
-											((sc_rb_point)((Component)Points[i].Car_Points_Right[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Left[0].transform);
+											((sc_rb_point)Points[i].Car_Points_Right[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Left[0].transform);
 										}
 									}
 									else
 									{
-										((sc_rb_point)((Component)Points[i].Car_Points_Right[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Left[j].transform);
+										((sc_rb_point)Points[i].Car_Points_Right[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Left[j].transform);
 									}
 								}
 								else
 								{
-									((sc_rb_point)((Component)Points[i].Car_Points_Right[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Right[j].transform);
+									((sc_rb_point)Points[i].Car_Points_Right[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Right[j].transform);
 								}
 							}
 							else
 							{
-								((sc_rb_point)((Component)Points[i].Car_Points_Right[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Right[j].transform);
+								((sc_rb_point)Points[i].Car_Points_Right[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i - 1].Car_Points_Right[j].transform);
 							}
 						}
 					}
 				}
 				for (int j = 0; j < Points[i].Man_Points_Right.Count; j++)
 				{
-					sc_rb_man_point rb_man = (sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point));
+					sc_rb_man_point rb_man = (sc_rb_man_point)Points[i].Man_Points_Right[j].GetComponent(typeof(sc_rb_man_point));
 					// Pedestrian crossings link one way. An exit goes to the next segment and any
 					// other crossing goes to the previous one, so a crossing at either end of the
 					// list gets no link.
@@ -260,39 +260,39 @@ using UnityEngine;
 						{
 							if (i + 1 < Points.Count)
 							{
-								((sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Right[j].transform);
+								((sc_rb_man_point)Points[i].Man_Points_Right[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Right[j].transform);
 							}
 						}
 						else if (i - 1 >= 0)
 						{
-							((sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Right[j].transform);
+							((sc_rb_man_point)Points[i].Man_Points_Right[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Right[j].transform);
 						}
 					}
 					else
 					{
-						((sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point))).point.Clear();
+						((sc_rb_man_point)Points[i].Man_Points_Right[j].GetComponent(typeof(sc_rb_man_point))).point.Clear();
 						if (i + 1 < Points.Count)
 						{
 							// As on the left side, the right side switches to the neighbour's left
 							// side only when both this segment and the neighbour are reversed.
 							if (Points[i].Reverse && Points[i + 1].Reverse)
 							{
-								((sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Left[j].transform);
+								((sc_rb_man_point)Points[i].Man_Points_Right[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Left[j].transform);
 							}
 							else
 							{
-								((sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Right[j].transform);
+								((sc_rb_man_point)Points[i].Man_Points_Right[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Right[j].transform);
 							}
 						}
 						if (i - 1 >= 0)
 						{
 							if (Points[i].Reverse && Points[i - 1].Reverse)
 							{
-								((sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Left[j].transform);
+								((sc_rb_man_point)Points[i].Man_Points_Right[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Left[j].transform);
 							}
 							else
 							{
-								((sc_rb_man_point)((Component)Points[i].Man_Points_Right[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Right[j].transform);
+								((sc_rb_man_point)Points[i].Man_Points_Right[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Right[j].transform);
 							}
 						}
 					}
@@ -303,16 +303,16 @@ using UnityEngine;
 					{
 						continue;
 					}
-					sc_rb_point rb_point = (sc_rb_point)((Component)Points[i].Car_Points_Left[j]).GetComponent(typeof(sc_rb_point));
+					sc_rb_point rb_point = (sc_rb_point)Points[i].Car_Points_Left[j].GetComponent(typeof(sc_rb_point));
 					if (rb_point.Crossing)
 					{
 						if (rb_point.Exit)
 						{
-							((sc_rb_point)((Component)Points[i].Car_Points_Left[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Left[j].transform);
+							((sc_rb_point)Points[i].Car_Points_Left[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Left[j].transform);
 						}
 						continue;
 					}
-					((sc_rb_point)((Component)Points[i].Car_Points_Left[j]).GetComponent(typeof(sc_rb_point))).point.Clear();
+					((sc_rb_point)Points[i].Car_Points_Left[j].GetComponent(typeof(sc_rb_point))).point.Clear();
 					if (Points[i].Reverse)
 					{
 						if (Points[i + 1].Reverse)
@@ -323,48 +323,48 @@ using UnityEngine;
 								// Right[1] of the next segment, and every other j takes Right[0].
 								if (j == 0)
 								{
-									((sc_rb_point)((Component)Points[i].Car_Points_Left[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Right[1].transform);
+									((sc_rb_point)Points[i].Car_Points_Left[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Right[1].transform);
 								}
 								else
 								{
-									((sc_rb_point)((Component)Points[i].Car_Points_Left[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Right[0].transform);
+									((sc_rb_point)Points[i].Car_Points_Left[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Right[0].transform);
 								}
 							}
 							else
 							{
-								((sc_rb_point)((Component)Points[i].Car_Points_Left[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Right[j].transform);
+								((sc_rb_point)Points[i].Car_Points_Left[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Right[j].transform);
 							}
 						}
 						else
 						{
-							((sc_rb_point)((Component)Points[i].Car_Points_Left[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Left[j].transform);
+							((sc_rb_point)Points[i].Car_Points_Left[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Left[j].transform);
 						}
 					}
 					else
 					{
-						((sc_rb_point)((Component)Points[i].Car_Points_Left[j]).GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Left[j].transform);
+						((sc_rb_point)Points[i].Car_Points_Left[j].GetComponent(typeof(sc_rb_point))).point.Add(Points[i + 1].Car_Points_Left[j].transform);
 					}
 				}
 				for (int j = 0; j < Points[i].Man_Points_Left.Count; j++)
 				{
-					sc_rb_man_point rb_man = (sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point));
+					sc_rb_man_point rb_man = (sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point));
 					if (rb_man.Crossing)
 					{
 						if (rb_man.Exit)
 						{
 							if (i + 1 < Points.Count)
 							{
-								((sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Left[j].transform);
+								((sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Left[j].transform);
 							}
 						}
 						else if (i - 1 >= 0)
 						{
-							((sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Left[j].transform);
+							((sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Left[j].transform);
 						}
 					}
 					else
 					{
-						((sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point))).point.Clear();
+						((sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point))).point.Clear();
 						if (i + 1 < Points.Count)
 						{
 							// The left side switches to the neighbour's right side only when both
@@ -373,16 +373,16 @@ using UnityEngine;
 							{
 								if (Points[i + 1].Reverse)
 								{
-									((sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Right[j].transform);
+									((sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Right[j].transform);
 								}
 								else
 								{
-									((sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Left[j].transform);
+									((sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Left[j].transform);
 								}
 							}
 							else
 							{
-								((sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Left[j].transform);
+								((sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i + 1].Man_Points_Left[j].transform);
 							}
 						}
 						if (i - 1 >= 0)
@@ -391,16 +391,16 @@ using UnityEngine;
 							{
 								if (Points[i - 1].Reverse)
 								{
-									((sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Right[j].transform);
+									((sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Right[j].transform);
 								}
 								else
 								{
-									((sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Left[j].transform);
+									((sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Left[j].transform);
 								}
 							}
 							else
 							{
-								((sc_rb_man_point)((Component)Points[i].Man_Points_Left[j]).GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Left[j].transform);
+								((sc_rb_man_point)Points[i].Man_Points_Left[j].GetComponent(typeof(sc_rb_man_point))).point.Add(Points[i - 1].Man_Points_Left[j].transform);
 							}
 						}
 					}
