@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class ZoneSailing : MonoBehaviour
@@ -23,26 +22,26 @@ public class ZoneSailing : MonoBehaviour
 	public virtual void  Update (){
 	}
 	public virtual void  OnTriggerEnter ( Collider other  ){
-		if((((Component)(other)).gameObject != TraderHotdogs))
+		if(other.gameObject != TraderHotdogs)
 		{
 			// Trader must be within 1 unit of home on x and z, e.g. home x 10 allows 9 to 11.
-			if((TraderHotdogs.transform.position.x <= positionTraderHotdogs.x + 1))
+			if(TraderHotdogs.transform.position.x <= positionTraderHotdogs.x + 1)
 			{
-				if((TraderHotdogs.transform.position.z <= positionTraderHotdogs.z + 1))
+				if(TraderHotdogs.transform.position.z <= positionTraderHotdogs.z + 1)
 				{
-					if((TraderHotdogs.transform.position.x >= positionTraderHotdogs.x - 1))
+					if(TraderHotdogs.transform.position.x >= positionTraderHotdogs.x - 1)
 					{
-						if((TraderHotdogs.transform.position.z >= positionTraderHotdogs.z - 1))
+						if(TraderHotdogs.transform.position.z >= positionTraderHotdogs.z - 1)
 						{
-							sc_man script_man  = (sc_man)(((Component)other).GetComponent(typeof(sc_man)));
+							sc_man script_man  = (sc_man)other.GetComponent(typeof(sc_man));
 							// Only a player on foot gets the price and the sail button.
-							if((script_man && (script_man.player && (script_man.vehicle == null))))
+							if(script_man && (script_man.player && (script_man.vehicle == null)))
 							{
 								script_man.player_sc.CostZone = CostZone;
 								script_man.player_sc.CorruptCop = CorruptCop;
 								
 								if(ButtonSail)
-									((Component)ButtonSail).gameObject.SetActive(true);
+									ButtonSail.gameObject.SetActive(true);
 							}
 						}
 					}
@@ -51,13 +50,13 @@ public class ZoneSailing : MonoBehaviour
 		}
 	}
 	public virtual void  OnTriggerExit ( Collider other  ){
-		sc_man script_man  = (sc_man)(((Component)other).GetComponent(typeof(sc_man)));
-		if((script_man && script_man.player))
+		sc_man script_man  = (sc_man)other.GetComponent(typeof(sc_man));
+		if(script_man && script_man.player)
 		{
 			// Exit clears the price but leaves CorruptCop as it was.
 			script_man.player_sc.CostZone = 0;
 			if(ButtonSail)
-				((Component)ButtonSail).gameObject.SetActive(false);
+				ButtonSail.gameObject.SetActive(false);
 		}
 	}
 	public virtual void  Main (){

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class sc_SparksFriction : MonoBehaviour
@@ -16,8 +15,8 @@ public class sc_SparksFriction : MonoBehaviour
     private SparksSinglton sparksSingltonCsScript;
     
     public virtual void  Awake (){
-        sparksSingltonCsScript = (SparksSinglton)((Component)this).GetComponent("SparksSinglton");
-        CarRigid = (Rigidbody)((Component)this).GetComponent(typeof(Rigidbody));
+        sparksSingltonCsScript = (SparksSinglton)GetComponent("SparksSinglton");
+        CarRigid = (Rigidbody)GetComponent(typeof(Rigidbody));
     }
     public virtual void  Update (){
         // Speed is sampled every frame for the collision check.
@@ -26,16 +25,15 @@ public class sc_SparksFriction : MonoBehaviour
     public virtual void  OnCollisionEnter ( Collision other  ){
         // Sparks start only on hits whose root is not tagged man and only above SparksSpeed; equal
         // speed does not count.
-        if(((((Component)other.transform.root).gameObject.tag != "man") && !(speed <= SparksSpeed)))
+        if(other.transform.root.gameObject.tag != "man" && !(speed <= SparksSpeed))
             SparksSinglton.instance.StartSparks();
     }
     public virtual void  OnCollisionStay ( Collision other  ){
         // Every contact moves the sparks, so the last contact wins each frame.
         foreach(ContactPoint contact in other.contacts){
-            Vector3 tempHitPoint  = contact.point;
-            SparksSinglton.instance.PointSparks(tempHitPoint);
+            SparksSinglton.instance.PointSparks(contact.point);
             // Sparks face opposite the car, e.g. yaw 90 gives -90.
-            SparksSinglton.instance.DirectionSparks(new Vector3(0,((Component)this).transform.eulerAngles.y - 180,0));
+            SparksSinglton.instance.DirectionSparks(new Vector3(0,transform.eulerAngles.y - 180,0));
         }
     }
     public virtual void  OnCollisionExit ( Collision other  ){

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class sc_boat_point : MonoBehaviour
@@ -17,24 +16,23 @@ public class sc_boat_point : MonoBehaviour
         Invoke("FindPoint",0.010f);//поиск соседних точек
     }
     public virtual void  OnDrawGizmos (){
-        UnityEngine.Gizmos.color = UnityEngine.Color.green;
+        Gizmos.color = Color.green;
         // A radius 10 sphere marks the point in the scene view.
-        UnityEngine.Gizmos.DrawWireSphere(((Component)this).transform.position, 10);
+        Gizmos.DrawWireSphere(transform.position, 10);
     }
     public virtual void  OnDrawGizmosSelected (){
-        UnityEngine.Gizmos.color = UnityEngine.Color.green;
-        if(!(Boo.Lang.Runtime.RuntimeServices.EqualityOperator(near_point, null)) && ((System.Array)near_point).Length > 0
-        ) {
+        Gizmos.color = Color.green;
+        if(near_point != null && near_point.Length > 0) {
             foreach(Transform near in near_point){
                 if(near)
-                    UnityEngine.Gizmos.DrawLine(near.position,((Component)this).transform.position);
+                    Gizmos.DrawLine(near.position,transform.position);
 
             }
         }
     }
     public virtual void  AddPoint (){
-        point._position = ((Component)this).transform.position;
-        point._rotation = ((Component)this).transform.eulerAngles;
+        point._position = transform.position;
+        point._rotation = transform.eulerAngles;
         point.boat = true;
         // The index is the list count before adding, so point_car[point.index] is this point.
         point.index  = script_path.point_car.Count;

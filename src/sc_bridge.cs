@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class sc_bridge : MonoBehaviour
@@ -17,10 +16,10 @@ public class sc_bridge : MonoBehaviour
     }
     public virtual void  Update (){
         // num 1 raises and num 2 lowers; any other value keeps the last direction.
-        if((traffic.num == 1))
+        if(traffic.num == 1)
             up = true;
         
-        if((traffic.num == 2))
+        if(traffic.num == 2)
             up = false;
         
         if(up)
@@ -32,7 +31,7 @@ public class sc_bridge : MonoBehaviour
         // The top stop is local y 15; an overshoot from the last step is pulled back.
         if(bridge.localPosition.y >= 15)
         {
-            if((bridge.localPosition.y > 15))
+            if(bridge.localPosition.y > 15)
             {
                 Vector3 topPosition  = bridge.localPosition;
                 topPosition.y = 15;
@@ -42,9 +41,8 @@ public class sc_bridge : MonoBehaviour
         else
         {
             // Rises 2 units per second, so 0 to 15 takes 7.5 seconds.
-            float tempY1  = bridge.localPosition.y + 2 * Time.deltaTime;
             Vector3 raisedPosition  = bridge.localPosition;
-            raisedPosition.y = tempY1;
+            raisedPosition.y += 2 * Time.deltaTime;
             bridge.localPosition = raisedPosition;
             
             // Sound restarts only when it has finished, so it keeps playing while the deck moves.
@@ -56,7 +54,7 @@ public class sc_bridge : MonoBehaviour
         // The bottom stop is local y 0; an overshoot is snapped back.
         if(bridge.localPosition.y <= 0)
         {
-            if((bridge.localPosition.y < 0))
+            if(bridge.localPosition.y < 0)
             {
                 Vector3 bottomPosition  = bridge.localPosition;
                 bottomPosition.y = 0;
@@ -65,9 +63,8 @@ public class sc_bridge : MonoBehaviour
         }
         else
         {
-            float tempY2  = bridge.localPosition.y - 2 * Time.deltaTime;
             Vector3 loweredPosition  = bridge.localPosition;
-            loweredPosition.y = tempY2;
+            loweredPosition.y -= 2 * Time.deltaTime;
             bridge.localPosition = loweredPosition;
             
             if(!(sound.isPlaying))
