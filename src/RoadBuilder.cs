@@ -82,17 +82,13 @@ public class RoadBuilder : MonoBehaviour {
 	public virtual void Awake(){
 	    center_point = transform.FindChild("CenterPoint");
 	    if(!center_point){
-	        GameObject tmp_object__CenterPoint = new GameObject();
-	        tmp_object__CenterPoint.name = "CenterPoint";
-	        center_point = tmp_object__CenterPoint.transform;
+	        center_point = new GameObject("CenterPoint").transform;
 	        center_point.parent = transform;
 	    }
 	    
 	    if(GameObject.Find("RoadMesh")) road_mesh_ob=GameObject.Find("RoadMesh").transform;
 	    if(!road_mesh_ob){
-	        GameObject tmp_object__RoadMesh = new GameObject();
-	        tmp_object__RoadMesh.name = "RoadMesh";
-	        road_mesh_ob = tmp_object__RoadMesh.transform;
+	        road_mesh_ob = new GameObject("RoadMesh").transform;
 	    }
 	}
 
@@ -174,9 +170,9 @@ public class RoadBuilder : MonoBehaviour {
 	} 
 	
 	public virtual void UpdateInspector(){
-		var a = GetComponent(typeof(RoadBuilderObject));
-		material_length = ((RoadBuilderObject)a).material.Length;
-		traffic_length = ((RoadBuilderObject)a).traffic_light.Length;
+		RoadBuilderObject objects = (RoadBuilderObject)GetComponent(typeof(RoadBuilderObject));
+		material_length = objects.material.Length;
+		traffic_length = objects.traffic_light.Length;
 	}
 
 	public virtual void UpdateScene(){
@@ -212,7 +208,7 @@ public class RoadBuilder : MonoBehaviour {
 					road_point[i].transform.position = center_point.TransformPoint(new Vector3(val1, 0, road_scale * i));
 					
 					//Терраин
-					road_point[i].transform.position = road_point[i].transform.position = new Vector3(road_point[i].transform.position.x, SetPointOfTirrein(i), road_point[i].transform.position.z);
+					road_point[i].transform.position = new Vector3(road_point[i].transform.position.x, SetPointOfTirrein(i), road_point[i].transform.position.z);
 				}
 			}
 			
@@ -367,9 +363,9 @@ public class RoadBuilder : MonoBehaviour {
 					int count=0;
 					// One segment per pair of points, so N points give N-1 segments.
 					for (int i=0; i<road_point.Count-1; i++){
-						Transform tmp_sphere = (Transform)Instantiate(((RoadBuilderObject)GetComponent(typeof(RoadBuilderObject))).road_line[0], road_point[i].position, Quaternion.Euler(0, road_point[i].eulerAngles.y, 0));
-						road_line1=(sc_rb_roadline)tmp_sphere.GetComponent(typeof(sc_rb_roadline));
-						tmp_sphere.parent = transform.FindChild("RoadLine");
+						Transform road_piece = (Transform)Instantiate(((RoadBuilderObject)GetComponent(typeof(RoadBuilderObject))).road_line[0], road_point[i].position, Quaternion.Euler(0, road_point[i].eulerAngles.y, 0));
+						road_line1=(sc_rb_roadline)road_piece.GetComponent(typeof(sc_rb_roadline));
+						road_piece.parent = transform.FindChild("RoadLine");
 						
 						road_line1.width = road_width; //Ширина дороги
 						road_line1.scale = road_scale; //Длина дороги
@@ -377,15 +373,15 @@ public class RoadBuilder : MonoBehaviour {
 						road_line1.motion_count = motion; //Кол-во участков
 						road_line1.point_count1 = motion_point1; //Кол-во Точек
 						road_line1.point_count2 = motion_point2; //Кол-во точек (доп. участок)
-						((sc_rb_road)tmp_sphere.GetComponent(typeof(sc_rb_road))).GetWidth(road_width, road_scale); //Выставить высоту и ширину дороги
+						((sc_rb_road)road_piece.GetComponent(typeof(sc_rb_road))).GetWidth(road_width, road_scale); //Выставить высоту и ширину дороги
 						
 						//Терраин
-						UpPointTirrein(tmp_sphere);
-						DownPointTirrein(tmp_sphere);
-						road.Add(tmp_sphere);
-						road_new.Add(tmp_sphere);
-						select_line.road.Add(tmp_sphere);
-						if(i == 0) select_line.road_ob=tmp_sphere;
+						UpPointTirrein(road_piece);
+						DownPointTirrein(road_piece);
+						road.Add(road_piece);
+						road_new.Add(road_piece);
+						select_line.road.Add(road_piece);
+						if(i == 0) select_line.road_ob=road_piece;
 											
 						count++;
 						if(count == patch_step || i==0 || i==road_point.Count-2){
@@ -395,11 +391,11 @@ public class RoadBuilder : MonoBehaviour {
 							int[] mot = new int[motion];
 							if(motion > 0) mot[0] = motion_point1;
 							if(motion > 1) mot[1] = motion_point2;
-							((sc_rb_road)tmp_sphere.GetComponent(typeof(sc_rb_road))).CreateMotion(0, mot, ((RoadBuilder)GetComponent(typeof(RoadBuilder))));
+							((sc_rb_road)road_piece.GetComponent(typeof(sc_rb_road))).CreateMotion(0, mot, this);
 							
 							//Выбранные точки
-							road_patch.Add(tmp_sphere);
-							if(create_man_point) CreateManPoint(tmp_sphere);
+							road_patch.Add(road_piece);
+							if(create_man_point) CreateManPoint(road_piece);
 						}
 					}
 						
@@ -666,7 +662,7 @@ public class RoadBuilder : MonoBehaviour {
             ClassRoadLine road_line2 = ((sc_rb_roadline)(_socket2.road.GetComponent(typeof(sc_rb_roadline)))).road_line[_socket2.road_line];
             int socket1 = 0;
             int socket2 = 1;
-            int numnum;
+            int longest;
             int num1;
             int num2;
             // direction -1 swaps which lane runs forward, which mirrors the traffic side.
@@ -682,15 +678,15 @@ public class RoadBuilder : MonoBehaviour {
                 int _t2 = road_line2.motion[i].point.Count;
                 if (_t1 > _t2)
                 {
-                    numnum = _t1;
+                    longest = _t1;
                 }
                 else
                 {
-                    numnum = _t2;
+                    longest = _t2;
                 }
                 // The longer lane sets the loop count, and the shorter one keeps repeating its
                 // last point, so 3 points against 1 gives three edges to that one point.
-                for (int j = 0; j < numnum; j++)
+                for (int j = 0; j < longest; j++)
                 {
                     num1 = j;
                     num2 = j;
@@ -901,13 +897,13 @@ public class RoadBuilder : MonoBehaviour {
 				int[] mot = new int[_count];
 				if(_count > 0) mot[0] = _count_point;
 				if(_count > 1) mot[1] = _count_point2;
-				((sc_rb_cross)cross.GetComponent(typeof(sc_rb_cross))).CreateMotion(i, mot, ((RoadBuilder)GetComponent(typeof(RoadBuilder))));
+				((sc_rb_cross)cross.GetComponent(typeof(sc_rb_cross))).CreateMotion(i, mot, this);
 			}
 		}
 		
 		//Привязать светофоры или дорожные знаки к пересечениям
-		if(create_traffic) ((sc_rb_cross)cross.GetComponent(typeof(sc_rb_cross))).CreateTraffic(((RoadBuilder)GetComponent(typeof(RoadBuilder))), ((RoadBuilderObject)GetComponent(typeof(RoadBuilderObject))).traffic_light[traffic], transform.FindChild("Detals"));
-		else ((sc_rb_cross)cross.GetComponent(typeof(sc_rb_cross))).CreateZnak(((RoadBuilder)GetComponent(typeof(RoadBuilder))), ((RoadBuilderObject)GetComponent(typeof(RoadBuilderObject))), 0, transform.FindChild("Detals"));
+		if(create_traffic) ((sc_rb_cross)cross.GetComponent(typeof(sc_rb_cross))).CreateTraffic(this, ((RoadBuilderObject)GetComponent(typeof(RoadBuilderObject))).traffic_light[traffic], transform.FindChild("Detals"));
+		else ((sc_rb_cross)cross.GetComponent(typeof(sc_rb_cross))).CreateZnak(this, ((RoadBuilderObject)GetComponent(typeof(RoadBuilderObject))), 0, transform.FindChild("Detals"));
 	}
 	
 	//Привязать сокеты
@@ -1225,8 +1221,7 @@ public class RoadBuilder : MonoBehaviour {
 		if(select && road_select.Count > 0 && road_select[select_num].road.Count > 0 && road_select[select_num].road[0] && road_select[select_num].road[0].GetComponent(typeof(sc_rb_cross))){
 			sc_rb_cross _cross = (sc_rb_cross)road_select[select_num].road[0].GetComponent(typeof(sc_rb_cross));
 			for (int i=0; i < _cross.traffic.Length; i++) if(_cross.traffic[i]) DestroyImmediate(_cross.traffic[i].gameObject);
-			RoadBuilder script = (RoadBuilder)GetComponent(typeof(RoadBuilder));
-			_cross.CreateTraffic(script, ((RoadBuilderObject)GetComponent(typeof(RoadBuilderObject))).traffic_light[traffic], transform.FindChild("Detals"));
+			_cross.CreateTraffic(this, ((RoadBuilderObject)GetComponent(typeof(RoadBuilderObject))).traffic_light[traffic], transform.FindChild("Detals"));
 		
 			//Terrain
 			OnGroundTrafficLight(road_select[select_num].road[0]);
@@ -1238,8 +1233,7 @@ public class RoadBuilder : MonoBehaviour {
 		if(select && road_select.Count > 0 && road_select[select_num].road.Count > 0 && road_select[select_num].road[0] && road_select[select_num].road[0].GetComponent(typeof(sc_rb_cross))){
 			sc_rb_cross _cross = (sc_rb_cross)road_select[select_num].road[0].GetComponent(typeof(sc_rb_cross));
 			for (int i=0; i < _cross.traffic.Length; i++) if(_cross.traffic[i]) DestroyImmediate(_cross.traffic[i].gameObject);
-			RoadBuilder script = (RoadBuilder)GetComponent(typeof(RoadBuilder));
-			_cross.CreateZnak(script, ((RoadBuilderObject)GetComponent(typeof(RoadBuilderObject))), 0,transform.FindChild("Detals"));
+			_cross.CreateZnak(this, ((RoadBuilderObject)GetComponent(typeof(RoadBuilderObject))), 0,transform.FindChild("Detals"));
 			
 			//Terrain
 			OnGroundTrafficLight(road_select[select_num].road[0]);

@@ -28,8 +28,7 @@ public class sc_rb_roadline:MonoBehaviour {
 	public virtual Transform GetPoint(string _name, Vector3 _position){
 		Transform _point = transform.FindChild(_name);
 		if(!_point){
-			GameObject tmp_object = new GameObject(_name);
-			_point = tmp_object.transform;
+			_point = new GameObject(_name).transform;
 			_point.parent = transform;
 		}
 		_point.localPosition = _position;
