@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class sc_mission : MonoBehaviour {
 	public int money = 0;
 	public List<ClassMission> @event = new List<ClassMission>();
-	private List<ClassMissionObject> misssion_objects = new List<ClassMissionObject>();
+	private List<ClassMissionObject> mission_objects = new List<ClassMissionObject>();
 	private ClassMission current_event;
 	public ClassMission editor_event;
 	public ClassNextEvent mission_complete;
@@ -100,7 +100,7 @@ public class sc_mission : MonoBehaviour {
 				if (car_class.health_bar) ((sc_vehicle)car_ob.GetComponent(typeof(sc_vehicle))).health_bar = car_class.health_bar;
 				
 				if (car_class.racer) {
-					((GameObject)car_ob.gameObject).AddComponent(typeof(sc_racer));
+					car_ob.gameObject.AddComponent(typeof(sc_racer));
 					((sc_racer)car_ob.GetComponent(typeof(sc_racer))).script_mission = this;
 				}
 			}
@@ -124,7 +124,7 @@ public class sc_mission : MonoBehaviour {
 					// and given sc_band.
 					if (!(sc_band)man_ob.GetComponent(typeof(sc_band)) && !((sc_man)man_ob.GetComponent(typeof(sc_man))).cop) {
 						((sc_man)man_ob.GetComponent(typeof(sc_man))).team = 4;
-						((GameObject)man_ob.gameObject).AddComponent(typeof(sc_band));
+						man_ob.gameObject.AddComponent(typeof(sc_band));
 					}
 				}
 				// A health of 0 or less keeps the prefab's own health.
@@ -195,7 +195,7 @@ public class sc_mission : MonoBehaviour {
 					}
 					if (mis_class.go_to_target && mis_class.target_point) {
 						if (((sc_vehicle)mis_ob.GetComponent(typeof(sc_vehicle))).sirena != null) ((sc_vehicle)mis_ob.GetComponent(typeof(sc_vehicle))).sirena.gameObject.SetActive(true);
-						((Rigidbody)mis_ob.rigidbody).velocity = mis_ob.transform.TransformDirection(Vector3.forward * 20);
+						mis_ob.rigidbody.velocity = mis_ob.transform.TransformDirection(Vector3.forward * 20);
 						((sc_vehicle)mis_ob.GetComponent(typeof(sc_vehicle))).throttle = 1;
 						((sc_vehicle_bot)mis_ob.GetComponent(typeof(sc_vehicle_bot))).go_to_target = true;
 						((sc_vehicle_bot)mis_ob.GetComponent(typeof(sc_vehicle_bot))).stop_on_target = mis_class.stop_on_target;
@@ -235,12 +235,12 @@ public class sc_mission : MonoBehaviour {
 					if ((int)mis_class.weapon > 0) {					
 						((sc_weapon)mis_ob.GetComponent(typeof(sc_weapon))).WeaponGive(script_mission.weapon_type[(int)mis_class.weapon], false, 0, 0);
 						((sc_weapon)mis_ob.GetComponent(typeof(sc_weapon))).WeaponSelectType(script_mission.weapon_type[(int)mis_class.weapon]);
-						if (!(sc_band)mis_ob.GetComponent(typeof(sc_band)) && !((sc_man)mis_ob.GetComponent(typeof(sc_man))).cop) ((GameObject)mis_ob.gameObject).AddComponent(typeof(sc_band));
+						if (!(sc_band)mis_ob.GetComponent(typeof(sc_band)) && !((sc_man)mis_ob.GetComponent(typeof(sc_man))).cop) mis_ob.gameObject.AddComponent(typeof(sc_band));
 					}
 					if (mis_class.player_boss) {
 						((sc_bot)mis_ob.GetComponent(typeof(sc_bot))).enabled = true;
 						// Guarantees an sc_band exists before boss is assigned on the next line.
-						if (!(sc_band)mis_ob.GetComponent(typeof(sc_band))) ((GameObject)mis_ob.gameObject).AddComponent(typeof(sc_band));
+						if (!(sc_band)mis_ob.GetComponent(typeof(sc_band))) mis_ob.gameObject.AddComponent(typeof(sc_band));
 						((sc_band)mis_ob.GetComponent(typeof(sc_band))).boss = script_mission.player;
 					}
 					if (mis_class.go_to_target && mis_class.target_point) {
@@ -452,12 +452,12 @@ public class sc_mission : MonoBehaviour {
 						if (game_obj_from) pos_from = game_obj_from.position;
 						if (game_obj_to) pos_to = game_obj_to.position;
 						
-						// The step icon is placed once per point. The last point uses icon 6
+						// The step icon is placed once per point. The last point uses green_big
 						// instead of step_minimap_icon, and each point is turned to face the next
 						// one.
 						if (_next_event.type_distance == MisDistanceType.byStep && game_obj_to && (int)_next_event.step_minimap_icon > 0 && !mis_class.step_icon) {
 							int minimap = (int)_next_event.step_minimap_icon;
-							if (i >= _next_event.distance.Count - 1) minimap = 6;
+							if (i >= _next_event.distance.Count - 1) minimap = (int)MisMiniMapIcon.green_big;
 							game_sc.CreateMinimapObject(minimap, game_obj_to, Vector3.zero);
 							if (_next_event.distance.Count > i + 1) mis_class.point_to.eulerAngles = Quaternion.LookRotation(_next_event.distance[i+1].point_to.position - mis_class.point_to.position).eulerAngles;
 							mis_class.step_icon = true;
@@ -517,7 +517,7 @@ public class sc_mission : MonoBehaviour {
 				// Without only_one_condition_distance every evaluated entry must pass. With it,
 				// one is enough. In byStep mode only the current step is evaluated, so each frame
 				// passes or fails on that one entry.
-				if (!_next_event.only_one_condition_distance && one_true != false) NextEvent(_type);
+				if (!_next_event.only_one_condition_distance && one_true) NextEvent(_type);
 				else if (_next_event.only_one_condition_distance) {
 					if (all_true) NextEvent(_type);
 				}
@@ -547,21 +547,21 @@ public class sc_mission : MonoBehaviour {
 			ClassMission _event_man = _event;
 			ClassMission _event_car = _event;
 			if (_next_event.sit_car.man_sit_car.Count > 0) {
-				ClassMSC val = null;
+				ClassMSC man_sit = null;
 				for (int i = 0; i < _next_event.sit_car.man_sit_car.Count; i++) {
-					val = _next_event.sit_car.man_sit_car[i];
+					man_sit = _next_event.sit_car.man_sit_car[i];
 					// Like the death checks, _event_man and _event_car are not reset between
 					// entries.
-					if (val.other_event) _event_man = @event[val.@event];
-					if (val.car_other_event) _event_car = @event[val.car_event];
-					if (((sc_man)_event_man.objects.man[val.man].GetComponent(typeof(sc_man))).doing == "sit_vehicle" && ((sc_man)_event_man.objects.man[val.man].GetComponent(typeof(sc_man))).vehicle == _event_car.objects.car[val.car])
+					if (man_sit.other_event) _event_man = @event[man_sit.@event];
+					if (man_sit.car_other_event) _event_car = @event[man_sit.car_event];
+					if (((sc_man)_event_man.objects.man[man_sit.man].GetComponent(typeof(sc_man))).doing == "sit_vehicle" && ((sc_man)_event_man.objects.man[man_sit.man].GetComponent(typeof(sc_man))).vehicle == _event_car.objects.car[man_sit.car])
 						yes_car = true;
 					else
 						not_car = false;
 				}
 			}
 
-			if (!_next_event.sit_car.only_one_condition && not_car != false) NextEvent(_type);
+			if (!_next_event.sit_car.only_one_condition && not_car) NextEvent(_type);
 			else if (_next_event.sit_car.only_one_condition) {
 				if (yes_car) NextEvent(_type);
 			}
@@ -637,7 +637,7 @@ public class sc_mission : MonoBehaviour {
 		current_event = null;
 		num_event = 0;
 		script_mission.MissionComplate(_index, _money, false, false);
-		misssion_objects.Clear();
+		mission_objects.Clear();
 		script_mission.label_timer.enabled = false;
 		timer = 0;
 		num_event = 0;
@@ -673,8 +673,7 @@ public class sc_mission : MonoBehaviour {
 	public virtual void AddEvent() {
 		// The Add and Remove helpers edit lists from the editor. Remove always drops the last
 		// entry and does nothing on an empty list.
-		ClassMission mis = new ClassMission();
-		@event.Add(mis);
+		@event.Add(new ClassMission());
 	}
 	// Удаление события
 	public virtual void RemoveEvent() {
@@ -683,8 +682,7 @@ public class sc_mission : MonoBehaviour {
 	
 	// Создание машины
 	public virtual void AddCar(ClassCreate _create) {
-		ClassCarCreate val = new ClassCarCreate();
-		_create.create_car.Add(val);
+		_create.create_car.Add(new ClassCarCreate());
 	}
 	
 	public virtual void RemoveCar(ClassCreate _create) {
@@ -693,8 +691,7 @@ public class sc_mission : MonoBehaviour {
 	
 	// Создание человека
 	public virtual void AddMan(ClassCreate _create) {
-		ClassManCreate val = new ClassManCreate();
-		_create.create_man.Add(val);
+		_create.create_man.Add(new ClassManCreate());
 	}
 	
 	public virtual void RemoveMan(ClassCreate _create) {
@@ -703,8 +700,7 @@ public class sc_mission : MonoBehaviour {
 	
 	// Создание объекта
 	public virtual void AddObject(ClassCreate _create) {
-		ClassObjectCreate val = new ClassObjectCreate();
-		_create.create_object.Add(val);
+		_create.create_object.Add(new ClassObjectCreate());
 	}
 	
 	public virtual void RemoveObject(ClassCreate _create) {
@@ -713,8 +709,7 @@ public class sc_mission : MonoBehaviour {
 	
 	// Редактирование машины
 	public virtual void AddEditCar(ClassEdit _edit) {
-		ClassCarEdit val = new ClassCarEdit();
-		_edit.car.Add(val);
+		_edit.car.Add(new ClassCarEdit());
 	}
 	
 	public virtual void RemoveEditCar(ClassEdit _edit) {
@@ -723,8 +718,7 @@ public class sc_mission : MonoBehaviour {
 	
 	// Редактирование человека
 	public virtual void AddEditMan(ClassEdit _edit) {
-		ClassManEdit val = new ClassManEdit();
-		_edit.man.Add(val);
+		_edit.man.Add(new ClassManEdit());
 	}
 	
 	public virtual void RemoveEditMan(ClassEdit _edit) {
@@ -733,8 +727,7 @@ public class sc_mission : MonoBehaviour {
 	
 	// Редактирование объекта
 	public virtual void AddEditObject(ClassEdit _edit) {
-		ClassObjectEdit val = new ClassObjectEdit();
-		_edit.@object.Add(val);
+		_edit.@object.Add(new ClassObjectEdit());
 	}
 	
 	public virtual void RemoveEditObject(ClassEdit _edit) {
@@ -743,8 +736,7 @@ public class sc_mission : MonoBehaviour {
 	
 	// Смерть объекта
 	public virtual void AddDeathObject(List<ClassEventDeath> _death) {
-		ClassEventDeath val = new ClassEventDeath();
-		_death.Add(val);
+		_death.Add(new ClassEventDeath());
 	}
 	
 	public virtual void RemoveDeathObject(List<ClassEventDeath> _death) {
@@ -752,8 +744,7 @@ public class sc_mission : MonoBehaviour {
 	}
 	
 	public virtual void AddSitCar(List<ClassMSC> _sit_car) {
-		ClassMSC val = new ClassMSC();
-		_sit_car.Add(val);
+		_sit_car.Add(new ClassMSC());
 	}
 
 	public virtual void RemoveSitCar(List<ClassMSC> _sit_car) {
@@ -761,8 +752,7 @@ public class sc_mission : MonoBehaviour {
 	}
 
 	public virtual void AddDistance(List<ClassMisDistance> _distance) {
-		ClassMisDistance val = new ClassMisDistance();
-		_distance.Add(val);
+		_distance.Add(new ClassMisDistance());
 	}
 
 	public virtual void RemoveDistance(List<ClassMisDistance> _distance) {
