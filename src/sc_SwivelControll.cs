@@ -91,12 +91,12 @@ public class sc_SwivelControll : MonoBehaviour
 	public float angel;
 	float AngleBetweenVector2(Vector3 vec1, Vector3 vec2){
 		
-		Vector3 diference = vec2 - vec1;
+		Vector3 difference = vec2 - vec1;
 		// Vector3.Angle is unsigned, so the sign comes from x order.
 		float sign = (vec2.x < vec1.x)? -1.0f : 1.0f;
 		
 	
-		return Vector3.Angle(Vector3.back, diference) * sign;
+		return Vector3.Angle(Vector3.back, difference) * sign;
 	
 	}
 }
